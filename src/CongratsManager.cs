@@ -40,7 +40,7 @@ public class CongratsManager : MonoBehaviour {
 		btnMenu.transform.parent.GetComponent<Animation>().Rewind();
 		btnMenu.transform.parent.GetComponent<Animation>().Play();
 
-		int numberOfStars = GameManager.Instance.getStarsLevel();
+		int numberOfStars = GameManager.Instance ? GameManager.Instance.getStarsLevel() : SquareGameManager.Instance.getStarsLevel();
 
 		// All stars are hidden first so a replayed screen does not show stars left over from the
 		// previous result.
@@ -75,7 +75,7 @@ public class CongratsManager : MonoBehaviour {
 		// The format string is looked up by translation key, so each translation must keep the {0}
 		// placeholder.
 		lblTime.GetComponent<UILabel>().text = string.Format(TextManager.translate["Time : {0}"],
-		                                                   	GlobalVar.FormatSeconds(GameManager.Instance.currentTime,true));
+		                                                   	GlobalVar.FormatSeconds(GameManager.Instance ? GameManager.Instance.currentTime : SquareGameManager.Instance.currentTime,true));
 		
 	}
 

@@ -94,6 +94,7 @@ public class GameButtons : MonoBehaviour {
 				setSoundButton();
 				break;
 			case GlobalEnums.enumGameButtonType.GetUnlimitedHints:
+				LevelsManager.Instance.RequestPurchaseAllHints();
 				break;
 		}
 	}

@@ -499,7 +499,7 @@ public class GlobalVar {
 				if (unlockNext && levelNum < maxLevelCount) {
 					levelsHard [levelNum].unlocked = true;
 				}
-			GameCenterManager.Instance.checkAchievement(GlobalEnums.enumAchievement.StarsCollectedNormal, getStarsCountDifficulty(difficulty));
+			GameCenterManager.Instance.checkAchievement(GlobalEnums.enumAchievement.StarsCollectedHard, getStarsCountDifficulty(difficulty));
 			break;
 		}
 		// Saved before the leaderboard submission, so the submitted total matches stored progress.

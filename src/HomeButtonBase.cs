@@ -39,7 +39,7 @@ public class HomeButtonBase : MonoBehaviour {
       PluginScript.Instance.track("Home/FaceBookButton");
       break;
     }
-    case GlobalEnums.enumHomeButtonType.ZALRIVIANews:
+    case GlobalEnums.enumHomeButtonType.MMUSIANews:
     {
       PluginScript.Instance.showNews();
       PluginScript.Instance.track("Home/NewsButton");

@@ -275,6 +275,7 @@ public class HomeLevelSelectorManager : MonoBehaviour {
 	void Start () {
 		stars.Play(true);
 		instance = this;
+		startMeNow();
 	}
 	
 	

@@ -41,8 +41,8 @@ public class SquaresManager : MonoBehaviour{
 	public void setDifficulty(int difficulty){
 		DifficultyLevel = difficulty;
 		
-		if(MoveManager.Instance != null)
-			MoveManager.Instance.setMoveSpeed(2f/difficulty);
+		if(SquareMoveManager.Instance != null)
+			SquareMoveManager.Instance.setMoveSpeed(2f/difficulty);
 	}
 
 	void Awake(){

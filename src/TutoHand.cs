@@ -70,13 +70,14 @@ public class TutoHand : MonoBehaviour {
 		
 		// The active checks make each branch run once per change of isMoving rather than every
 		// frame.
-		if ( MoveManager.Instance.isMoving && imgHand.active ) {
+		bool isMoving = MoveManager.Instance ? MoveManager.Instance.isMoving : SquareMoveManager.Instance.isMoving;
+		if ( isMoving && imgHand.active ) {
 			imgHand.SetActiveRecursively(false);
 			// sharedMaterial changes the material asset itself, so every renderer sharing it fades
 			// too.
 			targetCam.GetComponent<Renderer>().sharedMaterial.SetColor("_TintColor", new Color(1,1,1,0.05f) );
 		
-		} else if ( !MoveManager.Instance.isMoving && !imgHand.active ) {
+		} else if ( !isMoving && !imgHand.active ) {
 			imgHand.SetActiveRecursively(true);
 			targetCam.GetComponent<Renderer>().sharedMaterial.SetColor("_TintColor",new Color(1,1,1,1));
 			

@@ -27,7 +27,8 @@ public class UIRootPause : MonoBehaviour {
 			// Back is ignored while that list is open, so the key does not also resume the game
 			// beneath it.
 			if ( mmusiaIsOpen ) return;
-            GameManager.Instance.ResumeGame();
+            if (GameManager.Instance) GameManager.Instance.ResumeGame();
+            else SquareGameManager.Instance.ResumeGame();
         }
 		
 	}

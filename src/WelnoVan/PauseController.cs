@@ -273,7 +273,7 @@ namespace WelnoVan
                     Component component = game_object.GetComponent(behaviourAttribute.script.name);
                     if (!component) continue;
                         
-                    if (behaviourAttribute.affects == TypeAttributes.PausingAffects.TheComponent) {
+                    if (behaviourAttribute.affects == TypeAttributes.PausingAffects.JustThisBehaviour) {
                         result.SelectedList.Add(this.GetPauseIntepretor(component));
                     } else if (behaviourAttribute.affects == TypeAttributes.PausingAffects.TheGameObject) {
                         result.SelectedList.AddRange(GetPauseIntepretors(game_object));
