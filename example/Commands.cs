@@ -36,10 +36,13 @@ public static class Commands
 		Host.Frame(Step);
 	}
 
-	// Taps the active object named name (a name or a path): it gets OnClick, then a frame runs.
+	// Taps the active object named name (a name or a path as GameObject.Find takes; of several, the
+	// first whose collider takes taps): it gets OnClick, then a frame runs.
 	public static void Click(string name)
 	{
-		var go = GameObject.Find(name);
+		GameObject go = null;
+		foreach (var o in new List<GameObject>(Host.Objects))
+			if (o.activeInHierarchy && Matches(o, name) && (go == null || (!Hit(go) && Hit(o)))) go = o;
 		if (go == null) throw new CommandException("no active object named " + name);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Host.Frame(Step);
@@ -72,6 +75,28 @@ public static class Commands
 		Host.Frame(Step);
 	}
 
+	// A button, or a tile whose button a script removed (it keeps its collider).
+	static bool Tappable(GameObject go)
+	{
+		return On(go.GetComponent<UIButton>()) || go.GetComponent<BoxCollider>() != null;
+	}
+
+	static bool Matches(GameObject go, string path)
+	{
+		var t = go.transform;
+		var parts = path.Trim('/').Split('/');
+		for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+			if (t == null || t.gameObject.name != parts[i]) return false;
+		return !path.StartsWith("/") || t == null;
+	}
+
+	// Taps reach it: no collider, or an enabled one (the cube's side faces have theirs off).
+	static bool Hit(GameObject go)
+	{
+		var c = go.GetComponent<BoxCollider>();
+		return c == null || c.enabled;
+	}
+
 	static bool On(Behaviour b)
 	{
 		return b != null && b.enabled;
@@ -93,13 +118,13 @@ public static class Commands
 				+ (On(t) ? " texture " + (t.mainTexture == null ? "none" : t.mainTexture.name) : "");
 			var key = go;
 			for (var p = go.transform; p != null; p = p.parent)
-				if (On(p.GetComponent<UIButton>())) { key = p.gameObject; break; }
+				if (Tappable(p.gameObject)) { key = p.gameObject; break; }
 			if (w == "" && key != go) continue;
-			if (w == "" && !On(go.GetComponent<UIButton>())) continue;
+			if (w == "" && !Tappable(go)) continue;
 			if (!lines.ContainsKey(key))
 			{
 				order.Add(key);
-				lines[key] = Host.PathOf(key) + (key.GetComponent<UIButton>() ? " [button]" : "");
+				lines[key] = Host.PathOf(key) + (On(key.GetComponent<UIButton>()) && Hit(key) ? " [button]" : "");
 			}
 			lines[key] += key == go ? w : (" " + go.name + ":" + w);
 		}

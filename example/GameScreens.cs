@@ -6,7 +6,6 @@
 // of the screen uses, with the fields it dereferences set (GameManager and SquareGameManager name their
 // fields alike, as do the two tile builders and the two move managers, so Board sets them through
 // `dynamic`). Objects are named after their fields, buttons after their button type.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using GlobalEnums;

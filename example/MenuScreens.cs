@@ -83,7 +83,6 @@ public static class MenuScreens
 		home.UIRootGameCenter = r.GetComponent<UIRoot>();
 		var gc = r.AddComponent<UIHomeGameCenter>();
 		gc.loginBtn = HomeButton(enumHomeButtonType.GameCenterSignIn, r).gameObject;
-		gc.loginBtn.name = "Login";
 		gc.lblLogin = Label("lblLogin", gc.loginBtn, "Sign in").gameObject;
 		gc.lblLogout = Label("lblLogout", gc.loginBtn, "Sign out").gameObject;
 		gc.loginAchievements = HomeButton(enumHomeButtonType.GameCenterAchievements, r).gameObject;

@@ -6,19 +6,21 @@ using UnityEngine;
 
 public static class Program
 {
-	public static void Main(string[] args)
+	public static int Main(string[] args)
 	{
 		Screens.Register();
 		try
 		{
 			Screens.Open(args.Length > 0 ? args[0] : "0");
-			Commands.Wait(5 * Commands.Step);
 		}
 		catch (Exception e)
 		{
-			Console.Out.WriteLine("error: " + e);
+			Console.Out.WriteLine("error: " + e.Message);
 		}
+		if (string.IsNullOrEmpty(Host.LoadedScene)) return 1;
+		Commands.Wait(5 * Commands.Step);
 		string line;
 		while (!Host.QuitRequested && (line = Console.ReadLine()) != null && Commands.Execute(line)) { }
+		return 0;
 	}
 }

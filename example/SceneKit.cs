@@ -54,7 +54,7 @@ public static class SceneKit
 		return Go(name, parent).AddComponent<T>();
 	}
 
-	// Inactive object (a panel shown later, or a prefab when parent is null).
+	// Inactive object (a panel or root shown later).
 	public static GameObject Off(string name, GameObject parent = null)
 	{
 		var go = Go(name, parent);
@@ -183,7 +183,7 @@ public static class SceneKit
 		fb.sending = FbPanel("sending", g, enumFacebookButtonType.Close);
 		fb.sent = FbPanel("sent", g, enumFacebookButtonType.Close);
 		fb.askPermission = FbPanel("askPermission", g, enumFacebookButtonType.CloseExecuteAction, enumFacebookButtonType.Close);
-		fb.scores = FbPanel("scores", g, enumFacebookButtonType.InviteFriends, enumFacebookButtonType.Close);
+		fb.scores = FbPanel("scores", g, enumFacebookButtonType.Login, enumFacebookButtonType.InviteFriends, enumFacebookButtonType.Close);
 		Add<FacebookPlugin>("FacebookPlugin");
 		Add<MyEventHandler>("MyEventHandler");
 		if (own) End();

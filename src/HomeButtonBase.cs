@@ -81,6 +81,16 @@ public class HomeButtonBase : MonoBehaviour {
       PluginScript.Instance.track("Home");
       break;
     }
+    case GlobalEnums.enumHomeButtonType.NextLevels:
+    {
+      HomeLevelSelectorManager.Instance.nextPanel();
+      break;
+    }
+    case GlobalEnums.enumHomeButtonType.PreviousLevels:
+    {
+      HomeLevelSelectorManager.Instance.previousPanel();
+      break;
+    }
     case GlobalEnums.enumHomeButtonType.BackHome:
     {
       HomeManagerBase.Instance.PanelToDisplay = GlobalEnums.enumHomePanelToDisplay.Home;

@@ -76,13 +76,8 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool castShadows = true, receiveShadows = true;
 		public Material sharedMaterial;
-		Material[] extra;
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; extra = null; } }
-		public Material[] materials
-		{
-			get { return extra ?? new[] { sharedMaterial }; }
-			set { extra = value; sharedMaterial = value.Length > 0 ? value[0] : null; }
-		}
+		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+		public Material[] materials { get { return new[] { sharedMaterial }; } }
 	}
 
 	public class MeshRenderer : Renderer { }
