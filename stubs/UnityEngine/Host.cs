@@ -33,13 +33,10 @@ namespace UnityEngine
 			return path;
 		}
 
+		// Every object goes at once (its scripts get OnDisable), the rest of the state starts afresh.
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-			{
-				go.destroyed = true;
-				foreach (Component c in go.components) c.destroyed = true;
-			}
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			objects.Clear();
 			routines.Clear();
 			destroyQueue.Clear();

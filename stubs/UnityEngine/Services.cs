@@ -12,6 +12,11 @@ namespace UnityEngine
 	static class EngineSettings
 	{
 		internal static string Get(string name) { return Environment.GetEnvironmentVariable(name); }
+		internal static string DataDir()
+		{
+			string dir = Get("GAME_DATA_DIR");
+			return Path.GetFullPath(string.IsNullOrEmpty(dir) ? Path.Combine(Directory.GetCurrentDirectory(), ".game", "data") : dir);
+		}
 		internal static float Number(string name, float fallback)
 		{
 			float v;
@@ -38,10 +43,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				string dir = EngineSettings.Get("GAME_DATA_DIR");
-				if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Directory.GetCurrentDirectory(), ".game", "data");
+				string dir = EngineSettings.DataDir();
 				Directory.CreateDirectory(dir);
-				return Path.GetFullPath(dir);
+				return dir;
 			}
 		}
 
@@ -66,7 +70,7 @@ namespace UnityEngine
 		static Dictionary<string, object> values;
 		static string loadedFrom;
 
-		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "prefs.txt"); } }
+		static string FilePath { get { return Path.Combine(EngineSettings.DataDir(), "prefs.txt"); } }
 
 		internal static void Reload() { loadedFrom = null; values = null; }
 
@@ -96,7 +100,7 @@ namespace UnityEngine
 			var sb = new StringBuilder();
 			foreach (var kv in Values)
 				sb.Append(kv.Value is int ? "i" : "s").Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value.ToString())).Append('\n');
-			File.WriteAllText(FilePath, sb.ToString());
+			File.WriteAllText(Path.Combine(Application.persistentDataPath, "prefs.txt"), sb.ToString());
 		}
 
 		static void Set(string key, object value) { Values[key] = value; Save(); }
