@@ -13,7 +13,7 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
-		internal static int frameCount, loadedIndex = -1;
+		internal static int frameCount;
 		internal static bool inFrame, inEndOfFrame;
 		internal static double time;
 		internal static float deltaTime;
@@ -47,7 +47,7 @@ namespace UnityEngine
 			time = 0;
 			deltaTime = 0;
 			frameCount = 0;
-			pendingLoad = loadedIndex = -1;
+			pendingLoad = -1;
 			inFrame = inEndOfFrame = loading = false;
 			LoadedScene = null;
 			QuitRequested = false;
@@ -208,7 +208,6 @@ namespace UnityEngine
 					foreach (GameObject go in objects.ToArray())
 						if (!go.destroyed && go.transform.parent == null && !go.keep) DestroyNow(go);
 					LoadedScene = scenes[index].Key;
-					loadedIndex = index;
 					scenes[index].Value();
 					FlushDestroys();
 					Broadcast("OnLevelWasLoaded", index);
