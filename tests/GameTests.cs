@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using GlobalEnums;
+using UnityEngine;
+using Xunit;
+
+public class GameTests : GameTest
+{
+	// Opens a puzzle screen at a level the way the level selector sets it, past the level-number banner.
+	void Play(string screen, int idx, float seconds = 4f)
+	{
+		GlobalVar.Instance.currentLoadedLevelIdx = idx;
+		GlobalVar.Instance.currentDifficulty = enumDifficulty.Normal;
+		Open(screen, seconds);
+	}
+
+	static string Text(string name)
+	{
+		return Find(name).GetComponent<UILabel>().text;
+	}
+
+	static void AssertCongratulated()
+	{
+		Assert.Equal("Awesome !", Text("lblCongrats"));
+		Assert.Matches(@"^Time : 00:0\d\.\d\d$", Text("lblTime"));
+		foreach (string star in new[] { "star1", "star2", "star3" })
+			Assert.NotNull(Find(star));
+	}
+
+	[Fact]
+	public void TutorialLevelIsSolvedByDraggingAndWon()
+	{
+		Play("Game", 0);
+		Assert.Null(Find("Hint"));
+		Output();
+		Commands.Drag(10, 0, 3);
+		Commands.Wait(4);
+		AssertCongratulated();
+		string text = Output();
+		Assert.Contains("plugin: submitScore com.renrivan.game.Glozzle.LeaderBoardNormal2 3", text);
+		Assert.Contains("plugin: submitScore com.renrivan.game.Glozzle.LeaderBoardStarsCount2 3", text);
+		Restart();
+		Open("Home", 0.1f);
+		var levels = GlobalVar.Instance.getLevels(enumDifficulty.Normal);
+		Assert.Equal(3, levels[0].starCount);
+		Assert.True(levels[1].unlocked);
+		Assert.False(levels[2].unlocked);
+	}
+
+	// Level 8 tiles levels 7, 6, 5, 4 bottom-left, bottom-right, top-left, top-right.
+	[Fact]
+	public void FourImageLevelTilesThePicturesOfTheFourLevelsBefore()
+	{
+		string res = Path.Combine(Root, "Resources");
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(res, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "Resources"), file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		string[] names = { "rocket", "boat", "house", "tree" };
+		for (int i = 0; i < 4; i++)
+			File.WriteAllText(Path.Combine(res, "SVGFiles", names[i] + ".svg"), string.Format("<svg xmlns=\"http://www.w3.org/2000/svg\" "
+				+ "width=\"512\" height=\"512\" viewBox=\"0 0 512 512\"><rect width=\"512\" height=\"512\" fill=\"rgb({0},{1},40)\"/></svg>", 51 * (i + 1), 204 - 51 * i));
+		Environment.SetEnvironmentVariable("GAME_RESOURCES_DIR", res);
+		Play("Game", 7, 0.2f);
+		Color start = GameObject.Find("Managers").GetComponent<Invoke>().ColorStart;
+		var tex = (Texture2D)PlaneManager3.Instance.mat.mainTexture;
+		Assert.Equal(512, tex.width);
+		Color[] pixels = tex.GetPixels();
+		for (int i = 0; i < 4; i++)
+		{
+			Color c = pixels[(i / 2 * 256 + 128) * 512 + i % 2 * 256 + 128];
+			Assert.Equal(0.2f * (i + 1) * start.r, c.r, 2);
+			Assert.Equal((0.8f - 0.2f * i) * start.g, c.g, 2);
+		}
+	}
+
+	[Fact]
+	public void PauseFreezesPictureAndTimerAndResumes()
+	{
+		Play("Game", 3);
+		Commands.Click("Pause");
+		Assert.True(GameManager.Instance.isPaused);
+		float time = GameManager.Instance.currentTime;
+		Quaternion turn = MoveManager.Instance.target.localRotation;
+		Commands.Drag(10, 5, 0.5f);
+		Commands.Hold(KeyCode.RightArrow, 0.5f);
+		Assert.Equal(time, GameManager.Instance.currentTime);
+		Assert.Equal(turn, MoveManager.Instance.target.localRotation);
+		Commands.Click("Resume");
+		Assert.False(GameManager.Instance.isPaused);
+		Assert.Null(Find("UIPause(Clone)"));
+		Commands.Drag(10, 5, 0.5f);
+		Assert.True(GameManager.Instance.currentTime > time);
+		Assert.NotEqual(turn, MoveManager.Instance.target.localRotation);
+		Commands.Key(KeyCode.Escape);
+		Assert.True(GameManager.Instance.isPaused);
+		Commands.Key(KeyCode.Escape);
+		Assert.False(GameManager.Instance.isPaused);
+		Assert.Null(Find("UIPause(Clone)"));
+	}
+
+	[Fact]
+	public void HintIsOfferedOncePerDayThenCountdownShows()
+	{
+		Play("Game", 3);
+		Commands.Click("Hint");
+		Assert.NotNull(Find("PanelAskHint"));
+		Commands.Click("UseHintYes");
+		Assert.NotNull(Find("imgHand"));
+		Assert.Null(Find("Hint"));
+		Assert.Null(Find("UIRootHint"));
+		Play("Game", 4);
+		Assert.True(HintManager.Instance.isAlreadyGivenHint(3));
+		Commands.Click("Hint");
+		Assert.Null(Find("PanelAskHint"));
+		Assert.NotNull(Find("PanelNoMoreHint"));
+		Assert.Matches(@"^Next : 23:59:\d\d$", Text("lblNextHint"));
+	}
+
+	[Fact]
+	public void UnlimitedHintsRequestGoesToBillingAndGrantsNothing()
+	{
+		Play("Game", 3);
+		Commands.Click("Hint");
+		Output();
+		Commands.Click("GetUnlimitedHints");
+		Commands.Wait(1);
+		string text = Output();
+		Assert.Contains("billing: purchase com.renrivan.game.glozzle.unlimitedhints", text);
+		Assert.Contains("plugin: track AskBuy/AllSolutions/lvl/0004", text);
+		Assert.False(LevelsManager.Instance.BoughtAllHints);
+		Commands.Click("UseHintYes");
+		Assert.False(HintManager.Instance.CanGetHint());
+	}
+
+	[Fact]
+	public void SquareGameLevelRunsToCongratulations()
+	{
+		Play("SquareGame", 0);
+		Commands.Drag(10, 0, 3);
+		Commands.Wait(4);
+		Assert.True(SquareGameManager.Instance.finished);
+		AssertCongratulated();
+	}
+}
