@@ -53,6 +53,29 @@ public abstract class GameTest : IDisposable
 		Commands.Wait(seconds);
 	}
 
+	// A copy of the game's data files under Root, which the game then reads instead of its own.
+	protected string CopyResources()
+	{
+		string from = Path.Combine(AppContext.BaseDirectory, "Resources"), to = Path.Combine(Root, "Resources");
+		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(to, Path.GetRelativePath(from, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy, true);
+		}
+		Environment.SetEnvironmentVariable("GAME_RESOURCES_DIR", to);
+		return to;
+	}
+
+	// The data files with a list of count levels, made of the shipped one-picture levels.
+	protected void LongLevels(int count)
+	{
+		string res = CopyResources();
+		string[] names = File.ReadAllLines(Path.Combine(res, "levels.txt")).Where(l => l.Contains(';') && !l.Contains(','))
+			.Select(l => l.Split(';')[1]).ToArray();
+		File.WriteAllLines(Path.Combine(res, "levels.txt"), Enumerable.Range(1, count).Select(i => i + ";" + names[(i - 1) % names.Length]));
+	}
+
 	// What the game wrote since the last call.
 	protected string Output()
 	{

@@ -51,18 +51,11 @@ public class GameTests : GameTest
 	[Fact]
 	public void FourImageLevelTilesThePicturesOfTheFourLevelsBefore()
 	{
-		string res = Path.Combine(Root, "Resources");
-		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*", SearchOption.AllDirectories))
-		{
-			string copy = Path.Combine(res, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "Resources"), file));
-			Directory.CreateDirectory(Path.GetDirectoryName(copy));
-			File.Copy(file, copy);
-		}
+		string res = CopyResources();
 		string[] names = { "rocket", "boat", "house", "tree" };
 		for (int i = 0; i < 4; i++)
 			File.WriteAllText(Path.Combine(res, "SVGFiles", names[i] + ".svg"), string.Format("<svg xmlns=\"http://www.w3.org/2000/svg\" "
 				+ "width=\"512\" height=\"512\" viewBox=\"0 0 512 512\"><rect width=\"512\" height=\"512\" fill=\"rgb({0},{1},40)\"/></svg>", 51 * (i + 1), 204 - 51 * i));
-		Environment.SetEnvironmentVariable("GAME_RESOURCES_DIR", res);
 		Play("Game", 7, 0.2f);
 		Color start = GameObject.Find("Managers").GetComponent<Invoke>().ColorStart;
 		var tex = (Texture2D)PlaneManager3.Instance.mat.mainTexture;

@@ -116,7 +116,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void CubeShowsSavedStarsSwitchesDifficultyTurnsAndOpensUnlockedLevels()
 	{
-		Environment.SetEnvironmentVariable("GAME_RESOURCES_DIR", LongLevels.Write(Root, 96));
+		LongLevels(96);
 		Open("Home");
 		Win(2, 2);
 		GlobalVar.Instance.setLevelStar(1, 3, false, enumDifficulty.Normal);
@@ -151,7 +151,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void PageSelectorOpensOnLastUnlockedPanelAndPages()
 	{
-		Environment.SetEnvironmentVariable("GAME_RESOURCES_DIR", LongLevels.Write(Root, 96));
+		LongLevels(96);
 		Open("Home");
 		Win(39, 1);
 		Open("LevelSelector");
@@ -171,20 +171,3 @@ public class MenuTests : GameTest
 }
 
 // A copy of the shipped Resources with a levels list of the given length, reusing the shipped one-picture entries.
-static class LongLevels
-{
-	public static string Write(string root, int count)
-	{
-		string src = Path.Combine(AppContext.BaseDirectory, "Resources"), dst = Path.Combine(root, "res" + count);
-		foreach (string f in Directory.GetFiles(src, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(dst, Path.GetRelativePath(src, f));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(f, to, true);
-		}
-		var names = File.ReadAllLines(Path.Combine(src, "levels.txt")).Where(l => l.Contains(';') && !l.Contains(','))
-			.Select(l => l.Split(';')[1]).ToArray();
-		File.WriteAllLines(Path.Combine(dst, "levels.txt"), Enumerable.Range(1, count).Select(i => i + ";" + names[(i - 1) % names.Length]));
-		return dst;
-	}
-}

@@ -77,7 +77,7 @@ public class ProgressRulesTests : GameTest
 	[Fact]
 	public void CubeStartsOnLastUnlockedFaceAndClampsSwipesToItsFaces()
 	{
-		Environment.SetEnvironmentVariable("GAME_RESOURCES_DIR", LongLevels.Write(Root, 200));
+		LongLevels(200);
 		Open("Home");
 		for (int i = 1; i < 40; i++) GlobalVar.Instance.setLevelStar(i, 1, true, N);
 		Open("CubeLevelSelector");
