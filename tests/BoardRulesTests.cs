@@ -6,13 +6,6 @@ using Xunit;
 
 public class BoardRulesTests : GameTest
 {
-	void Play(int idx, enumDifficulty difficulty, float seconds = 4f)
-	{
-		GlobalVar.Instance.currentLoadedLevelIdx = idx;
-		GlobalVar.Instance.currentDifficulty = difficulty;
-		Open("Game", seconds);
-	}
-
 	static Quaternion Turn(float x, float y)
 	{
 		return new Quaternion(x, y, 0, (float)Math.Sqrt(1 - x * x - y * y));
@@ -62,19 +55,19 @@ public class BoardRulesTests : GameTest
 	public void FreeHintComesAfterTwentyFourHours()
 	{
 		SecurePrefs.SetString("lastHintDate", DateTime.Now.AddDays(-1).ToString("o"));
-		Play(3, enumDifficulty.Normal);
+		Play(3);
 		Commands.Click("Hint");
 		Assert.NotNull(Find("PanelAskHint"));
 
 		string last = DateTime.Now.AddDays(-1).AddMinutes(1).ToString("o");
 		SecurePrefs.SetString("lastHintDate", last);
 		SecurePrefs.SetString("givenHint", "4");
-		Play(3, enumDifficulty.Normal);
+		Play(3);
 		Commands.Click("Hint");
 		Assert.Null(Find("PanelAskHint"));
 		Assert.Matches(@"^Next : 00:0[01]:\d\d$", Find("lblNextHint").GetComponent<UILabel>().text);
 
-		Play(4, enumDifficulty.Normal);
+		Play(4);
 		Commands.Click("Hint");
 		Assert.NotNull(Find("PanelAskHint"));
 		Commands.Click("UseHintYes");
@@ -87,7 +80,7 @@ public class BoardRulesTests : GameTest
 	[Fact]
 	public void PauseStopsOnlyTheListedComponents()
 	{
-		Play(0, enumDifficulty.Normal);
+		Play(0);
 		Commands.Click("Pause");
 		Assert.False(GameManager.Instance.enabled);
 		Assert.False(MoveManager.Instance.enabled);

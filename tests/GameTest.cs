@@ -76,6 +76,14 @@ public abstract class GameTest : IDisposable
 		File.WriteAllLines(Path.Combine(res, "levels.txt"), Enumerable.Range(1, count).Select(i => i + ";" + names[(i - 1) % names.Length]));
 	}
 
+	// Opens a puzzle screen at a level, as the level selectors set it, past the level-number banner.
+	protected void Play(int idx, GlobalEnums.enumDifficulty difficulty = GlobalEnums.enumDifficulty.Normal, float seconds = 4f, string screen = "Game")
+	{
+		GlobalVar.Instance.currentLoadedLevelIdx = idx;
+		GlobalVar.Instance.currentDifficulty = difficulty;
+		Open(screen, seconds);
+	}
+
 	// What the game wrote since the last call.
 	protected string Output()
 	{

@@ -6,14 +6,6 @@ using Xunit;
 
 public class GameTests : GameTest
 {
-	// Opens a puzzle screen at a level the way the level selector sets it, past the level-number banner.
-	void Play(string screen, int idx, float seconds = 4f)
-	{
-		GlobalVar.Instance.currentLoadedLevelIdx = idx;
-		GlobalVar.Instance.currentDifficulty = enumDifficulty.Normal;
-		Open(screen, seconds);
-	}
-
 	static string Text(string name)
 	{
 		return Find(name).GetComponent<UILabel>().text;
@@ -30,7 +22,7 @@ public class GameTests : GameTest
 	[Fact]
 	public void TutorialLevelIsSolvedByDraggingAndWon()
 	{
-		Play("Game", 0);
+		Play(0);
 		Assert.Null(Find("Hint"));
 		Output();
 		Commands.Drag(10, 0, 3);
@@ -56,7 +48,7 @@ public class GameTests : GameTest
 		for (int i = 0; i < 4; i++)
 			File.WriteAllText(Path.Combine(res, "SVGFiles", names[i] + ".svg"), string.Format("<svg xmlns=\"http://www.w3.org/2000/svg\" "
 				+ "width=\"512\" height=\"512\" viewBox=\"0 0 512 512\"><rect width=\"512\" height=\"512\" fill=\"rgb({0},{1},40)\"/></svg>", 51 * (i + 1), 204 - 51 * i));
-		Play("Game", 7, 0.2f);
+		Play(7, enumDifficulty.Normal, 0.2f);
 		Color start = GameObject.Find("Managers").GetComponent<Invoke>().ColorStart;
 		var tex = (Texture2D)PlaneManager3.Instance.mat.mainTexture;
 		Assert.Equal(512, tex.width);
@@ -72,7 +64,7 @@ public class GameTests : GameTest
 	[Fact]
 	public void PauseFreezesPictureAndTimerAndResumes()
 	{
-		Play("Game", 3);
+		Play(3);
 		Commands.Click("Pause");
 		Assert.True(GameManager.Instance.isPaused);
 		float time = GameManager.Instance.currentTime;
@@ -97,14 +89,14 @@ public class GameTests : GameTest
 	[Fact]
 	public void HintIsOfferedOncePerDayThenCountdownShows()
 	{
-		Play("Game", 3);
+		Play(3);
 		Commands.Click("Hint");
 		Assert.NotNull(Find("PanelAskHint"));
 		Commands.Click("UseHintYes");
 		Assert.NotNull(Find("imgHand"));
 		Assert.Null(Find("Hint"));
 		Assert.Null(Find("UIRootHint"));
-		Play("Game", 4);
+		Play(4);
 		Assert.True(HintManager.Instance.isAlreadyGivenHint(3));
 		Commands.Click("Hint");
 		Assert.Null(Find("PanelAskHint"));
@@ -115,7 +107,7 @@ public class GameTests : GameTest
 	[Fact]
 	public void UnlimitedHintsRequestGoesToBillingAndGrantsNothing()
 	{
-		Play("Game", 3);
+		Play(3);
 		Commands.Click("Hint");
 		Output();
 		Commands.Click("GetUnlimitedHints");
@@ -131,7 +123,7 @@ public class GameTests : GameTest
 	[Fact]
 	public void SquareGameLevelRunsToCongratulations()
 	{
-		Play("SquareGame", 0);
+		Play(0, screen: "SquareGame");
 		Commands.Drag(10, 0, 3);
 		Commands.Wait(4);
 		Assert.True(SquareGameManager.Instance.finished);
