@@ -123,10 +123,17 @@ public class GameTests : GameTest
 	[Fact]
 	public void SquareGameLevelRunsToCongratulations()
 	{
-		Play(0, screen: "SquareGame");
-		Commands.Drag(10, 0, 3);
+		Play(0, enumDifficulty.Hard, screen: "SquareGame");
+		Assert.Equal(2f / 6, SquareMoveManager.Instance.moveSpeed, 3);
+		Assert.NotNull(Find("imgHand"));
+		Commands.Key(KeyCode.Escape);
+		Assert.NotNull(Find("UIPause(Clone)"));
+		Commands.Key(KeyCode.Escape);
+		Assert.Null(Find("UIPause(Clone)"));
+		Commands.Drag(30, 0, 3);
 		Commands.Wait(4);
 		Assert.True(SquareGameManager.Instance.finished);
 		AssertCongratulated();
+		Assert.DoesNotContain("error:", Output());
 	}
 }

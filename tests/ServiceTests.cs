@@ -99,6 +99,18 @@ public class ServiceTests : GameTest
 		Assert.Contains("plugin: submitAchievement com.renrivan.game.Glozzle.Share", Output());
 	}
 
+	[Fact] // a Hard level's stars count toward the Hard star achievements
+	public void HardStarsCountTowardTheHardAchievements()
+	{
+		Open("Home");
+		SecurePrefsX.SetStringArray("levelsHard", "2;998;True");
+		Output();
+		GlobalVar.Instance.setLevelStar(1, 2, true, enumDifficulty.Hard);
+		string text = Output();
+		Assert.Contains("plugin: submitAchievement com.renrivan.game.Glozzle.HardStars1000", text);
+		Assert.DoesNotContain("NormalStars", text);
+	}
+
 	[Fact] // 15: share while logged out logs in first; a refused permission gives NoPermission, a granted one posts
 	public void SocialLoginShareScorePermissionAskAndFriends()
 	{
