@@ -25,10 +25,12 @@ public class GameButtons : MonoBehaviour {
 	void OnClick(){
 		switch(buttonType){
 			case GlobalEnums.enumGameButtonType.GoodJobRetry:
-				GameManager.Instance.loadOrRestartLevel();
+				if (GameManager.Instance) GameManager.Instance.loadOrRestartLevel();
+				else SquareGameManager.Instance.loadOrRestartLevel();
 				break;
 			case GlobalEnums.enumGameButtonType.GoodJobNext:
-				GameManager.Instance.NextLevel();
+				if (GameManager.Instance) GameManager.Instance.NextLevel();
+				else SquareGameManager.Instance.NextLevel();
 				break;
 			case GlobalEnums.enumGameButtonType.GoodJobMenu:
 				// Hides ads before leaving the level for the menu.
@@ -39,24 +41,27 @@ public class GameButtons : MonoBehaviour {
 				Application.LoadLevel("Loading");
 				break;
 			case GlobalEnums.enumGameButtonType.Pause:
-				GameManager.Instance.PauseGame();
+				if (GameManager.Instance) GameManager.Instance.PauseGame();
+				else SquareGameManager.Instance.PauseGame();
 				break;
 			case GlobalEnums.enumGameButtonType.Hint:
-				GameManager.Instance.showHintDialog();
-				GameManager.Instance.hideGameUI();
+				if (GameManager.Instance) { GameManager.Instance.showHintDialog(); GameManager.Instance.hideGameUI(); }
+				else { SquareGameManager.Instance.showHintDialog(); SquareGameManager.Instance.hideGameUI(); }
 				break;
 			case GlobalEnums.enumGameButtonType.Resume:
-				GameManager.Instance.ResumeGame();
-				GameManager.Instance.playMusic();
+				if (GameManager.Instance) { GameManager.Instance.ResumeGame(); GameManager.Instance.playMusic(); }
+				else { SquareGameManager.Instance.ResumeGame(); SquareGameManager.Instance.playMusic(); }
 				break;
 			case GlobalEnums.enumGameButtonType.BackToLevels:
 				// Resumed before leaving so the paused state does not carry into the next scene.
-				GameManager.Instance.ResumeGame();
+				if (GameManager.Instance) GameManager.Instance.ResumeGame();
+				else SquareGameManager.Instance.ResumeGame();
 				GlobalVar.Instance.sceneToLoad = "CubeLevelSelector";
 				Application.LoadLevel("Loading");
 				break;
 			case GlobalEnums.enumGameButtonType.BackToHome:
-				GameManager.Instance.ResumeGame();
+				if (GameManager.Instance) GameManager.Instance.ResumeGame();
+				else SquareGameManager.Instance.ResumeGame();
 				GlobalVar.Instance.sceneToLoad = "Home";
 				Application.LoadLevel("Loading");
 				break;
@@ -65,22 +70,24 @@ public class GameButtons : MonoBehaviour {
 				PluginScript.Instance.track("Game/OtherGamesButton");
 				break;
 			case GlobalEnums.enumGameButtonType.UseHintYes:
-				GameManager.Instance.showGameUI();
+				if (GameManager.Instance) GameManager.Instance.showGameUI();
+				else SquareGameManager.Instance.showGameUI();
 				// A hint is granted if one is available, or free again for a level that already
 				// received one.
 				if( HintManager.Instance.CanGetHint() 
 				   || HintManager.Instance.isAlreadyGivenHint(GlobalVar.Instance.currentLoadedLevelIdx)){
 
 					HintManager.Instance.addHint(GlobalVar.Instance.currentLoadedLevelIdx);
-					GameManager.Instance.tutoHand.activateTuto();
-					GameManager.Instance.hideHintButton();
+					if (GameManager.Instance) { GameManager.Instance.tutoHand.activateTuto(); GameManager.Instance.hideHintButton(); }
+					else { SquareGameManager.Instance.tutoHand.activateTuto(); SquareGameManager.Instance.hideHintButton(); }
 				}
 
-				GameManager.Instance.hideHintDialog();
+				if (GameManager.Instance) GameManager.Instance.hideHintDialog();
+				else SquareGameManager.Instance.hideHintDialog();
 				break;
 			case GlobalEnums.enumGameButtonType.UseHintNo:
-				GameManager.Instance.hideHintDialog();
-				GameManager.Instance.showGameUI();
+				if (GameManager.Instance) { GameManager.Instance.hideHintDialog(); GameManager.Instance.showGameUI(); }
+				else { SquareGameManager.Instance.hideHintDialog(); SquareGameManager.Instance.showGameUI(); }
 				break;
 			case GlobalEnums.enumGameButtonType.SoundSwitch:
 				GlobalVar.Instance.switchSound();

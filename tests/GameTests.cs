@@ -126,14 +126,25 @@ public class GameTests : GameTest
 		Play(0, enumDifficulty.Hard, screen: "SquareGame");
 		Assert.Equal(2f / 6, SquareMoveManager.Instance.moveSpeed, 3);
 		Assert.NotNull(Find("imgHand"));
-		Commands.Key(KeyCode.Escape);
+		Commands.Click("Pause");
 		Assert.NotNull(Find("UIPause(Clone)"));
 		Commands.Key(KeyCode.Escape);
+		Assert.Null(Find("UIPause(Clone)"));
+		Commands.Click("Pause");
+		Commands.Click("Resume");
 		Assert.Null(Find("UIPause(Clone)"));
 		Commands.Drag(30, 0, 3);
 		Commands.Wait(4);
 		Assert.True(SquareGameManager.Instance.finished);
 		AssertCongratulated();
+		Commands.Click("GoodJobNext");
+		Assert.Equal(1, GlobalVar.Instance.currentLoadedLevelIdx);
+		Assert.False(SquareGameManager.Instance.finished);
+		Play(3, screen: "SquareGame");
+		Commands.Click("Hint");
+		Commands.Click("UseHintYes");
+		Assert.NotNull(Find("imgHand"));
+		Assert.Null(Find("Hint"));
 		Assert.DoesNotContain("error:", Output());
 	}
 }
