@@ -45,7 +45,8 @@ public class ServiceTests : GameTest
 		File.WriteAllText(Graph, json);
 	}
 
-	[Fact] // 13: phone c bumps its counter offline first; a's won level goes up, b takes it, c keeps its own and wins the conflict
+	[Fact] // 13: phone c bumps its counter offline first; a's won level goes up, b takes it, c keeps its own and wins the conflict;
+	// then a higher copy reaches the server while b runs: b loses its conflict, takes that copy and passes it on
 	public void CloudCopyWithTheHigherCounterWins()
 	{
 		Phone("c");
@@ -69,6 +70,13 @@ public class ServiceTests : GameTest
 		Phone("b");
 		Open("Home", 2);
 		Assert.Equal(-1, Stars1());
+		SeedSlot(copyA, 1000, 200);
+		Commands.Background();
+		Assert.Equal(3, Stars1());
+		Commands.Background();
+		Phone("d");
+		Open("Home", 2);
+		Assert.Equal(3, Stars1());
 	}
 
 	[Fact] // CloudManager: on load a tie keeps the local copy; in a conflict a tie keeps the server copy (the upload made before the win)

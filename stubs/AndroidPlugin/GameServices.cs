@@ -111,7 +111,8 @@ namespace AndroidPlugin
 				Store(key, data);
 			}
 
-			public static void resolve(int key, string version, byte[] data) { Store(key, data); }
+			// The service answers a resolve by loading the resolved copy back, as a load of that slot.
+			public static void resolve(int key, string version, byte[] data) { Store(key, data); load(key); }
 		}
 	}
 }
