@@ -184,6 +184,11 @@ public static class SceneKit
 		fb.sent = FbPanel("sent", g, enumFacebookButtonType.Close);
 		fb.askPermission = FbPanel("askPermission", g, enumFacebookButtonType.CloseExecuteAction, enumFacebookButtonType.Close);
 		fb.scores = FbPanel("scores", g, enumFacebookButtonType.Login, enumFacebookButtonType.InviteFriends, enumFacebookButtonType.Close);
+		var row = Off("Friend", fb.scores.gameObject).AddComponent<Friend>();
+		row.pictTexture = Texture("pictTexture", row.gameObject);
+		row.defaultTexture = Tex("defaultPicture");
+		row.lblName = Label("lblName", row.gameObject);
+		row.lblScore = Label("lblScore", row.gameObject);
 		Add<FacebookPlugin>("FacebookPlugin");
 		Add<MyEventHandler>("MyEventHandler");
 		if (own) End();

@@ -38,6 +38,7 @@ public class FacebookButton : MonoBehaviour
                 break;
             case GlobalEnums.enumFacebookButtonType.Scores:
                 FacebookManager.Instance.show(GlobalEnums.enumFacebookPanel.Scores);
+                new GetAllAppScore(showScores, null).Execute();
                 break;
             case GlobalEnums.enumFacebookButtonType.InviteFriends:
                 // %1s in each translated text is replaced by the translated app name.
@@ -55,6 +56,28 @@ public class FacebookButton : MonoBehaviour
         FacebookPlugin.Instance.statusFeed(null, PluginScript.Instance.minipage, "http://m.publisher.example/i/game/icon512.png", title, 
             TextManager.translate["%1s is Awesome"].Replace("%1s",title), 
             TextManager.translate["%1s is awesome, I just completed level %2s on %3s mode"].Replace("%1s",title).Replace("%2s",(GlobalVar.Instance.currentLoadedLevelIdx+1).ToString()).Replace("%3s",TextManager.translate[GlobalVar.Instance.currentDifficulty.ToString()]),null, statusCallback, statusCallback);
+    }
+
+    /// <summary>
+    /// One row a player, copied from the hidden Friend row that the scores panel holds; the rows of
+    /// an earlier opening are removed first.
+    /// </summary>
+    void showScores(string[] ids, string[] names, int[] scores)
+    {
+        Friend template = null;
+        foreach (Transform child in FacebookManager.Instance.scores.transform)
+        {
+            if (!child.GetComponent<Friend>()) continue;
+            if (child.gameObject.activeSelf) Destroy(child.gameObject);
+            else template = child.GetComponent<Friend>();
+        }
+        for (int i = 0; i < ids.Length; i++)
+        {
+            GameObject row = NGUITools.AddChild(FacebookManager.Instance.scores.gameObject, template.gameObject);
+            row.transform.localPosition = template.transform.localPosition + new Vector3(0, -84 * i, 0);
+            row.SetActive(true);
+            row.GetComponent<Friend>().init(ids[i], names[i], scores[i]);
+        }
     }
 
     void loginFeedSucces(string r)

@@ -48,8 +48,7 @@ public class GetAllAppRequests : FacebookAction<IGraphResult>
             {
                 ids[i] = (string)nodes["data"][i]["id"];
                 fromIds[i] = (string)nodes["data"][i]["from"]["id"];
-                // The toIds slot is filled from the sender's "name" field, as written here.
-                toIds[i] = (string)nodes["data"][i]["from"]["name"];
+                toIds[i] = (string)nodes["data"][i]["to"]["id"];
                 // The request payload is passed through as a raw string, without further parsing.
                 datas[i] = (string)nodes["data"][i]["data"];
                 messages[i] = (string)nodes["data"][i]["message"];

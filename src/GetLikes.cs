@@ -25,7 +25,7 @@ public class GetLikes : FacebookAction<IGraphResult>
         bool haveThePermission = Permission.containsPermission(enumPermission.user_likes);
         if (haveThePermission)
         {
-            FB.API("/me/likes", HttpMethod.GET, this.Callback, null);
+            FB.API("me?fields=likes", HttpMethod.GET, this.Callback, null);
         }
         else if (this.askedPermission)
         {
@@ -54,7 +54,7 @@ public class GetLikes : FacebookAction<IGraphResult>
         }
         else
         {
-            // The list is read from "likes" then "data", not from a top-level "data" array.
+            // The likes come as a field of "me": the list is read from "likes" then "data".
             JSONNode nodes = JSON.Parse(result.RawResult.ToString());
             // All four arrays are sized from that nested count, so an absent or empty "likes" list
             // gives empty arrays.

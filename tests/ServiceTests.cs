@@ -1,9 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.Json.Nodes;
 using GlobalEnums;
+using SkiaSharp;
 using Xunit;
 
 public class ServiceTests : GameTest
@@ -119,11 +121,24 @@ public class ServiceTests : GameTest
 		Assert.DoesNotContain("NormalStars", text);
 	}
 
-	[Fact] // 15: share while logged out logs in first; a refused permission gives NoPermission, a granted one posts
+	[Fact] // 15: share while logged out logs in first; a refused permission gives NoPermission, a granted one posts;
+	// the Scores panel lists the app's scores, a row each, with the downloaded picture
 	public void SocialLoginShareScorePermissionAskAndFriends()
 	{
-		SeedGraph("{\"/me/friends\":{\"data\":[{\"id\":\"7\",\"name\":\"Ann\"},{\"id\":\"9\",\"name\":\"Bob\"}]}}");
+		string picture = Path.Combine(Root, "ann.png");
+		Directory.CreateDirectory(Root);
+		using (var bitmap = new SKBitmap(2, 2)) File.WriteAllBytes(picture, bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+		SeedGraph("{\"/me/friends\":{\"data\":[{\"id\":\"7\",\"name\":\"Ann\"},{\"id\":\"9\",\"name\":\"Bob\"}]},"
+			+ "\"/1000000000001/scores\":{\"data\":[{\"user\":{\"id\":\"7\",\"name\":\"Ann\"},\"score\":12},{\"user\":{\"id\":\"9\",\"name\":\"Bob\"},\"score\":30}]},"
+			+ "\"/7/picture\":{\"data\":{\"url\":\"" + new Uri(picture) + "\"}}}");
 		WinLevel1();
+		Commands.Click("Scores");
+		Commands.Click("Scores");
+		Assert.Equal("12", Find("Ann/lblScore").GetComponent<UILabel>().text);
+		Assert.Equal("30", Find("Bob/lblScore").GetComponent<UILabel>().text);
+		Assert.Equal("ann", Find("Ann/pictTexture").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal("defaultPicture", Find("Bob/pictTexture").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal(2, UnityEngine.Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Friend>()));
 		Commands.Click("ShareScore");
 		Assert.True(Permission.containsPermission(enumPermission.user_friends));
 		Assert.False(Permission.containsPermission(enumPermission.publish_actions));
@@ -146,14 +161,17 @@ public class ServiceTests : GameTest
 	[Fact] // social actions read their answers' shapes; an error answer reaches the fail callback
 	public void SocialActionsReadTheirAnswers()
 	{
-		SeedGraph("{\"/me/likes\":{\"likes\":{\"data\":[{\"id\":\"p1\",\"name\":\"Page\",\"category\":\"Games\",\"created_time\":\"2020\"}]}},"
-			+ "\"/me\":{\"id\":\"5\",\"name\":\"Me\",\"hometown\":{\"id\":\"h\",\"name\":\"Town\"},\"location\":{\"id\":\"l\",\"name\":\"City\"}},"
+		SeedGraph("{\"/me/apprequests\":{\"data\":[{\"id\":\"r1\",\"from\":{\"id\":\"7\",\"name\":\"Ann\"},\"to\":{\"id\":\"5\",\"name\":\"Me\"},\"data\":\"d\",\"message\":\"m\"}]},"
+			+ "\"/me\":{\"id\":\"5\",\"name\":\"Me\",\"hometown\":{\"id\":\"h\",\"name\":\"Town\"},\"location\":{\"id\":\"l\",\"name\":\"City\"},"
+			+ "\"likes\":{\"data\":[{\"id\":\"p1\",\"name\":\"Page\",\"category\":\"Games\",\"created_time\":\"2020\"}]}},"
 			+ "\"/1000000000001/scores\":{\"data\":[{\"user\":{\"id\":\"7\",\"name\":\"Ann\"},\"score\":12}]}}");
 		Open("Home");
 		FacebookPlugin.Instance.Login(null, null);
 		string got = null;
 		new GetLikes((ids, names, categories, times) => got = ids[0] + names[0] + categories[0] + times[0], e => got = e).Execute();
 		Assert.Equal("p1PageGames2020", got);
+		new GetAllAppRequests((ids, fromIds, toIds, datas, messages) => got = ids[0] + fromIds[0] + toIds[0] + datas[0] + messages[0], e => got = e).Execute();
+		Assert.Equal("r175dm", got);
 		new GetDetails((id, name, link, hometownId, hometownName, locationId, locationName, gender, timezone, username) =>
 			got = id + name + hometownName + locationName, e => got = e).Execute();
 		Assert.Equal("5MeTownCity", got);

@@ -207,7 +207,7 @@ namespace UnityEngine
 							SKColor p = px[y * w + x];
 							colors[(h - 1 - y) * w + x] = new Color(p.Red / 255f, p.Green / 255f, p.Blue / 255f, p.Alpha / 255f);
 						}
-					texture = new Texture2D(w, h);
+					texture = new Texture2D(w, h) { name = Path.GetFileNameWithoutExtension(new Uri(url).LocalPath) };
 					texture.SetPixels(colors);
 				}
 			}
