@@ -67,9 +67,9 @@ public class FacebookButton : MonoBehaviour
         Friend template = null;
         foreach (Transform child in FacebookManager.Instance.scores.transform)
         {
-            if (!child.GetComponent<Friend>()) continue;
-            if (child.gameObject.activeSelf) Destroy(child.gameObject);
-            else template = child.GetComponent<Friend>();
+            Friend friend = child.GetComponent<Friend>();
+            if (friend && child.gameObject.activeSelf) Destroy(child.gameObject);
+            else if (friend) template = friend;
         }
         for (int i = 0; i < ids.Length; i++)
         {

@@ -126,11 +126,10 @@ public class ServiceTests : GameTest
 	public void SocialLoginShareScorePermissionAskAndFriends()
 	{
 		string picture = Path.Combine(Root, "ann.png");
-		Directory.CreateDirectory(Root);
-		using (var bitmap = new SKBitmap(2, 2)) File.WriteAllBytes(picture, bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray());
 		SeedGraph("{\"/me/friends\":{\"data\":[{\"id\":\"7\",\"name\":\"Ann\"},{\"id\":\"9\",\"name\":\"Bob\"}]},"
 			+ "\"/1000000000001/scores\":{\"data\":[{\"user\":{\"id\":\"7\",\"name\":\"Ann\"},\"score\":12},{\"user\":{\"id\":\"9\",\"name\":\"Bob\"},\"score\":30}]},"
 			+ "\"/7/picture\":{\"data\":{\"url\":\"" + new Uri(picture) + "\"}}}");
+		using (var bitmap = new SKBitmap(2, 2)) File.WriteAllBytes(picture, bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray());
 		WinLevel1();
 		Commands.Click("Scores");
 		Commands.Click("Scores");
