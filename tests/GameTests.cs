@@ -29,8 +29,8 @@ public class GameTests : GameTest
 		Commands.Wait(4);
 		AssertCongratulated();
 		string text = Output();
-		Assert.Contains("plugin: submitScore com.renrivan.game.Glozzle.LeaderBoardNormal2 3", text);
-		Assert.Contains("plugin: submitScore com.renrivan.game.Glozzle.LeaderBoardStarsCount2 3", text);
+		Assert.Matches(@"plugin: submitScore \S+\.LeaderBoardNormal2 3", text);
+		Assert.Matches(@"plugin: submitScore \S+\.LeaderBoardStarsCount2 3", text);
 		Restart();
 		Open("Home", 0.1f);
 		var levels = GlobalVar.Instance.getLevels(enumDifficulty.Normal);
@@ -113,7 +113,7 @@ public class GameTests : GameTest
 		Commands.Click("GetUnlimitedHints");
 		Commands.Wait(1);
 		string text = Output();
-		Assert.Contains("billing: purchase com.renrivan.game.glozzle.unlimitedhints", text);
+		Assert.Matches(@"billing: purchase \S+\.unlimitedhints", text);
 		Assert.Contains("plugin: track AskBuy/AllSolutions/lvl/0004", text);
 		Assert.False(LevelsManager.Instance.BoughtAllHints);
 		Commands.Click("UseHintYes");

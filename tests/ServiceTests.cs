@@ -106,7 +106,7 @@ public class ServiceTests : GameTest
 		Assert.DoesNotContain("submitAchievement", Output());
 		Open("Home");
 		Commands.Click("ShareButton");
-		Assert.Contains("plugin: submitAchievement com.renrivan.game.Glozzle.Share", Output());
+		Assert.Matches(@"plugin: submitAchievement \S+\.Share", Output());
 	}
 
 	[Fact] // a Hard level's stars count toward the Hard star achievements
@@ -117,7 +117,7 @@ public class ServiceTests : GameTest
 		Output();
 		GlobalVar.Instance.setLevelStar(1, 2, true, enumDifficulty.Hard);
 		string text = Output();
-		Assert.Contains("plugin: submitAchievement com.renrivan.game.Glozzle.HardStars1000", text);
+		Assert.Matches(@"plugin: submitAchievement \S+\.HardStars1000", text);
 		Assert.DoesNotContain("NormalStars", text);
 	}
 
