@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Softens the level picture: a 3x3 box blur (edges clamped) into a new texture of the same size.
+/// Softens the level picture in place: a 3x3 box blur (edges clamped); returns the same texture.
 /// </summary>
 public class BlurTexture {
 
@@ -30,10 +30,8 @@ public class BlurTexture {
 			}
 		}
 
-		Texture2D result = new Texture2D(width, height, TextureFormat.ARGB32, false);
-		result.name = source.name;
-		result.SetPixels(blurred);
-		result.Apply();
-		return result;
+		source.SetPixels(blurred);
+		source.Apply();
+		return source;
 	}
 }

@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour {
 		GlobalVar.Instance.gameIsReady=false;
 
 		if(UIPause!=null) {
-			Destroy(UIPause);
+			ResumeGame();
 		}
 		uiRootHint.gameObject.SetActiveRecursively(false);
 		
@@ -286,12 +286,16 @@ public class GameManager : MonoBehaviour {
 			invokeScript.height=256;
 			
 			Texture2D tex1 = new Texture2D(256,256,TextureFormat.ARGB32,false);
+			Destroy(tex1);
 			tex1 = invokeScript.SVG2Texture2D(GlobalVar.loadFileToTxt("SVGFiles/"+LevelsManager.Instance.getLevels(GlobalVar.Instance.currentDifficulty)[GlobalVar.Instance.currentLoadedLevelIdx].ToString()));
 			Texture2D tex2 = new Texture2D(256,256,TextureFormat.ARGB32,false);
+			Destroy(tex2);
 			tex2 = invokeScript.SVG2Texture2D(GlobalVar.loadFileToTxt("SVGFiles/"+LevelsManager.Instance.getLevels(GlobalVar.Instance.currentDifficulty)[GlobalVar.Instance.currentLoadedLevelIdx-1].ToString()));
 			Texture2D tex3 = new Texture2D(256,256,TextureFormat.ARGB32,false);
+			Destroy(tex3);
 			tex3 = invokeScript.SVG2Texture2D(GlobalVar.loadFileToTxt("SVGFiles/"+LevelsManager.Instance.getLevels(GlobalVar.Instance.currentDifficulty)[GlobalVar.Instance.currentLoadedLevelIdx-2].ToString()));
 			Texture2D tex4 = new Texture2D(256,256,TextureFormat.ARGB32,false);
+			Destroy(tex4);
 			tex4 = invokeScript.SVG2Texture2D(GlobalVar.loadFileToTxt("SVGFiles/"+LevelsManager.Instance.getLevels(GlobalVar.Instance.currentDifficulty)[GlobalVar.Instance.currentLoadedLevelIdx-3].ToString()));
 			
 			// Tiles go bottom-left, bottom-right, top-left, top-right, since SetPixels counts from
@@ -306,6 +310,7 @@ public class GameManager : MonoBehaviour {
 			invokeScript.tex = new Texture2D(512,512,TextureFormat.ARGB32,false);
 			invokeScript.tex.SetPixels(tex.GetPixels());
 			invokeScript.tex.Apply();
+			Destroy(tex); Destroy(tex1); Destroy(tex2); Destroy(tex3); Destroy(tex4);
 		}
 		
 		// Blur runs on both branches, after the texture has been built.
@@ -544,11 +549,12 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void PauseGame() {
+		if(isPaused) return;
 		isPaused = true;
 		pauseController.activatePause = true;
 
-		// Each pause makes a new pause UI; ResumeGame destroys it, and loadOrRestartLevel removes
-		// any left over.
+		// Each pause makes a new pause UI; ResumeGame destroys it, and loadOrRestartLevel resumes
+		// a pause left open.
 		UIPause = ((GameObject)Instantiate(prefabUIPause)).GetComponent<UIRoot>();
 	}
 	

@@ -176,6 +176,7 @@ public class MoveManager : MonoBehaviour {
 		Reset();						// go to initial position
 
 		GameEnded = false;
+		gameStarted = false;
 
 		Vector3 angles = target.transform.eulerAngles;
 		yaw = idealYaw = angles.y;		// for the moment yaw and idealYaw are the same value
@@ -435,16 +436,17 @@ public class MoveManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Runs from LateUpdate so key and drag changes made this frame are applied at once. While
-	/// gameStarted is false it always eases, whatever smoothMotion is set to.
+	/// gameStarted is false it always eases, whatever smoothMotion is set to; once started, without
+	/// smoothMotion the whole gap is turned in one frame.
 	/// </summary>
 	private void Apply()
 	{
 
-		// apply only if smooth or not reaching destination point
+		// apply only if not reaching destination point
 	
-		if (smoothMotion && ( Mathf.Abs(idealYaw - yaw)>0.01f || Mathf.Abs(idealPitch - pitch) >0.01f ) || !gameStarted)
+		if (( Mathf.Abs(idealYaw - yaw)>0.01f || Mathf.Abs(idealPitch - pitch) >0.01f ) || !gameStarted)
 		{
-			float k = 0.2f;
+			float k = (smoothMotion || !gameStarted) ? 0.2f : 0f;
 			// Each call moves 20% of the remaining gap, so it slows as it nears the target. For
 			// example, gap 100 gives 80 left, then 64.
 			yaw = Mathf.Lerp(yaw, idealYaw, k);
@@ -457,6 +459,7 @@ public class MoveManager : MonoBehaviour {
 			float deltaYaw = (idealYaw - yaw)/yawSensitivity;
 
 			Vector3 deltaRotVect =new Vector3(deltaPitch,deltaYaw,0);			// for this code : (x-axis rotation,y-axis roatation,unused) degree angles to add at each rotate
+			if (k == 0f) { yaw = idealYaw; pitch = idealPitch; }		// not smooth: the gap is turned at once
 
 			target.transform.Rotate(deltaRotVect, Space.World);
 

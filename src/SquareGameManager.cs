@@ -111,10 +111,11 @@ public class SquareGameManager : MonoBehaviour
 		GlobalVar.Instance.gameAnimFinished = false;
 		GlobalVar.Instance.gameIsReady = false;
 
-		// A pause menu left open from the previous level is removed before the new level loads.
+		// A pause left open from the previous level is resumed and its menu removed before the new
+		// level loads.
 		if(UIPause!= null)
 		{
-			Destroy(UIPause);
+			ResumeGame();
 		}
 		uiRootHint.gameObject.SetActiveRecursively(false);
 		playMusic();
@@ -223,14 +224,18 @@ public class SquareGameManager : MonoBehaviour
 			//Loading textures
 			Texture2D resultTex = new Texture2D(512, 512, TextureFormat.ARGB32, false);
 			Texture2D tex1 = new Texture2D(256, 256, TextureFormat.ARGB32, false);
+			Destroy(tex1);
 			// The four quarter images come from entries at the index and the three before it, so
 			// this path needs currentLoadedLevelIdx of at least 3.
 			tex1 = invoke.SVG2Texture2D(GlobalVar.loadFileToTxt("SVGFiles/" + LevelsManager.Instance.getLevels(GlobalVar.Instance.currentDifficulty)[GlobalVar.Instance.currentLoadedLevelIdx]));
 			Texture2D tex2 = new Texture2D(256, 256, TextureFormat.ARGB32, false);
+			Destroy(tex2);
 			tex2 = invoke.SVG2Texture2D(GlobalVar.loadFileToTxt("SVGFiles/" + LevelsManager.Instance.getLevels(GlobalVar.Instance.currentDifficulty)[GlobalVar.Instance.currentLoadedLevelIdx-1]));
 			Texture2D tex3 = new Texture2D(256, 256, TextureFormat.ARGB32, false);
+			Destroy(tex3);
 			tex3 = invoke.SVG2Texture2D(GlobalVar.loadFileToTxt("SVGFiles/" + LevelsManager.Instance.getLevels(GlobalVar.Instance.currentDifficulty)[GlobalVar.Instance.currentLoadedLevelIdx-2]));
 			Texture2D tex4 = new Texture2D(256, 256, TextureFormat.ARGB32, false);
+			Destroy(tex4);
 			tex4 = invoke.SVG2Texture2D(GlobalVar.loadFileToTxt("SVGFiles/" + LevelsManager.Instance.getLevels(GlobalVar.Instance.currentDifficulty)[GlobalVar.Instance.currentLoadedLevelIdx-3]));
 			//mixing
 			resultTex.SetPixels(0,		0,		256,256, tex1.GetPixels());
@@ -242,6 +247,7 @@ public class SquareGameManager : MonoBehaviour
 			invoke.tex = new Texture2D(512, 512, TextureFormat.ARGB32, false);
 			invoke.tex.SetPixels (resultTex.GetPixels ());
 			invoke.tex.Apply ();
+			Destroy(resultTex); Destroy(tex1); Destroy(tex2); Destroy(tex3); Destroy(tex4);
 		}
 
 
@@ -544,6 +550,8 @@ public class SquareGameManager : MonoBehaviour
 	}
 	public void PauseGame()
 	{
+		if (isPaused)
+			return;
 		isPaused = true;
 		pauseController.activatePause = true;
 		// The pause menu is created on each pause and destroyed on resume, so ResumeGame expects

@@ -198,6 +198,7 @@ public class SquareMoveManager : MonoBehaviour
 		Reset();
 	
 		GameEnded = false;
+		gameStarted = false;
 		
 		Vector3 tmp = target.transform.eulerAngles;
 		yaw = idealYaw = tmp.y;
@@ -443,10 +444,10 @@ public class SquareMoveManager : MonoBehaviour
 	void Apply(){
 		
 		// Before the game starts the easing branch always runs, so the scramble plays out even
-		// once the gap is small.
-		if (smoothMotion && ((Mathf.Abs(idealYaw - yaw) > 0.01f) || (Mathf.Abs(idealPitch-pitch) > 0.01f)) || !gameStarted)
+		// once the gap is small; once started, without smoothMotion the whole gap is turned at once.
+		if (((Mathf.Abs(idealYaw - yaw) > 0.01f) || (Mathf.Abs(idealPitch-pitch) > 0.01f)) || !gameStarted)
 		{
-			float effectiveXSmoothSpeed = 0.2f;
+			float effectiveXSmoothSpeed = (smoothMotion || !gameStarted) ? 0.2f : 0f;
 			yaw = Mathf.Lerp(yaw, idealYaw, effectiveXSmoothSpeed);
 			pitch = Mathf.Lerp(pitch, idealPitch, effectiveXSmoothSpeed);
 			
@@ -454,6 +455,11 @@ public class SquareMoveManager : MonoBehaviour
 			// 80 a gap of 800 gives a 10-degree turn this frame.
 			float verticalRotationCorrected = (idealPitch- pitch) / pitchSensitivity;
 			float horizontalRotationCorrected = (idealYaw - yaw) / yawSensitivity;
+			if (effectiveXSmoothSpeed == 0f)
+			{
+				yaw = idealYaw;
+				pitch = idealPitch;
+			}
 			Vector3 tmpEarthRotation = new Vector3(verticalRotationCorrected, horizontalRotationCorrected, 0);
 			target.Rotate(tmpEarthRotation, Space.World);
 			

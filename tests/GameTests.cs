@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GlobalEnums;
 using UnityEngine;
 using Xunit;
@@ -17,6 +18,17 @@ public class GameTests : GameTest
 		Assert.Matches(@"^Time : 00:0\d\.\d\d$", Text("lblTime"));
 		foreach (string star in new[] { "star1", "star2", "star3" })
 			Assert.NotNull(Find(star));
+	}
+
+	// A second Pause opens no second menu; a level loaded while paused removes the menu (and unpauses).
+	static void PauseTwiceThen(Action loadLevel)
+	{
+		Commands.Click("Pause");
+		Commands.Click("Pause");
+		Assert.Equal(1, Host.Objects.Count(o => o.name == "UIPause(Clone)"));
+		loadLevel();
+		Commands.Wait(4);
+		Assert.Null(Find("UIPause(Clone)"));
 	}
 
 	[Fact]
@@ -84,6 +96,20 @@ public class GameTests : GameTest
 		Commands.Key(KeyCode.Escape);
 		Assert.False(GameManager.Instance.isPaused);
 		Assert.Null(Find("UIPause(Clone)"));
+		PauseTwiceThen(GameManager.Instance.NextLevel);
+		Assert.False(GameManager.Instance.isPaused);
+		Assert.True(GlobalVar.Instance.gameIsReady);
+	}
+
+	[Fact]
+	public void PictureTurnsWithSmoothMotionOff()
+	{
+		Play(3);
+		MoveManager.Instance.smoothMotion = false;
+		Quaternion turn = MoveManager.Instance.target.localRotation, turn2 = MoveManager.Instance.target2.localRotation;
+		Commands.Drag(10, 5, 0.5f);
+		Assert.NotEqual(turn, MoveManager.Instance.target.localRotation);
+		Assert.NotEqual(turn2, MoveManager.Instance.target2.localRotation);
 	}
 
 	[Fact]
@@ -133,6 +159,7 @@ public class GameTests : GameTest
 		Commands.Click("Pause");
 		Commands.Click("Resume");
 		Assert.Null(Find("UIPause(Clone)"));
+		PauseTwiceThen(SquareGameManager.Instance.loadOrRestartLevel);
 		Commands.Drag(30, 0, 3);
 		Commands.Wait(4);
 		Assert.True(SquareGameManager.Instance.finished);
