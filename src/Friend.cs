@@ -20,13 +20,13 @@ public class Friend : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The picture callbacks do not check the id, so a later init can be overwritten by an older
-	/// request that finishes last.
+	/// The picture callbacks check the id, so an older request that finishes last does not
+	/// overwrite a later init.
 	/// </summary>
 	void success(string id, string url, Texture2D texture){
-		pictTexture.mainTexture = texture;
+		if (id == ID) pictTexture.mainTexture = texture;
 	}
 	void fail(string id){
-		pictTexture.mainTexture = defaultTexture;
+		if (id == ID) pictTexture.mainTexture = defaultTexture;
 	}
 }

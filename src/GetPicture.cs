@@ -81,7 +81,8 @@ public class GetPicture : FacebookAction<IGraphResult>
     {
         WWW www = new WWW(this._url);
         yield return www;
-        if (www.texture == null)
+        // A failed download still gives a placeholder texture, so the error tells a failure.
+        if (!string.IsNullOrEmpty(www.error))
         {
             if (this.fail != null)
             {

@@ -122,13 +122,14 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact] // 15: share while logged out logs in first; a refused permission gives NoPermission, a granted one posts;
-	// the Scores panel lists the app's scores, a row each, with the downloaded picture
+	// the Scores panel lists the app's scores, a row each, with the downloaded picture, or the default one where the download fails
 	public void SocialLoginShareScorePermissionAskAndFriends()
 	{
 		string picture = Path.Combine(Root, "ann.png");
 		SeedGraph("{\"/me/friends\":{\"data\":[{\"id\":\"7\",\"name\":\"Ann\"},{\"id\":\"9\",\"name\":\"Bob\"}]},"
 			+ "\"/1000000000001/scores\":{\"data\":[{\"user\":{\"id\":\"7\",\"name\":\"Ann\"},\"score\":12},{\"user\":{\"id\":\"9\",\"name\":\"Bob\"},\"score\":30}]},"
-			+ "\"/7/picture\":{\"data\":{\"url\":\"" + new Uri(picture) + "\"}}}");
+			+ "\"/7/picture\":{\"data\":{\"url\":\"" + new Uri(picture) + "\"}},"
+			+ "\"/9/picture\":{\"data\":{\"url\":\"" + new Uri(Path.Combine(Root, "missing.png")) + "\"}}}");
 		using (var bitmap = new SKBitmap(2, 2)) File.WriteAllBytes(picture, bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray());
 		WinLevel1();
 		Commands.Click("Scores");
@@ -137,6 +138,7 @@ public class ServiceTests : GameTest
 		Assert.Equal("30", Find("Bob/lblScore").GetComponent<UILabel>().text);
 		Assert.Equal("ann", Find("Ann/pictTexture").GetComponent<UITexture>().mainTexture.name);
 		Assert.Equal("defaultPicture", Find("Bob/pictTexture").GetComponent<UITexture>().mainTexture.name);
+		Assert.False(GetPicture.pictures.ContainsKey("9"));
 		Assert.Equal(2, UnityEngine.Host.Objects.Count(o => o.activeInHierarchy && o.GetComponent<Friend>()));
 		Commands.Click("ShareScore");
 		Assert.True(Permission.containsPermission(enumPermission.user_friends));

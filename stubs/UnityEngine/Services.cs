@@ -182,11 +182,13 @@ namespace UnityEngine
 		}
 	}
 
-	// A download: a file: address gives its PNG or JPEG picture as a texture; anything else gives none.
+	// A download: a file: address gives its PNG or JPEG picture as a texture. Anything else fails as the
+	// engine's does: error holds why, and texture is a small placeholder, never null.
 	public class WWW
 	{
 		public readonly string url;
 		public Texture2D texture { get; private set; }
+		public string error { get; private set; }
 		public bool isDone { get { return true; } }
 
 		public WWW(string url)
@@ -194,10 +196,10 @@ namespace UnityEngine
 			this.url = url;
 			try
 			{
-				if (url == null || !url.StartsWith("file:", StringComparison.OrdinalIgnoreCase)) return;
+				if (url == null || !url.StartsWith("file:", StringComparison.OrdinalIgnoreCase)) throw new IOException("cannot reach " + url);
 				using (SKBitmap bmp = SKBitmap.Decode(new Uri(url).LocalPath))
 				{
-					if (bmp == null) return;
+					if (bmp == null) throw new IOException("no picture at " + url);
 					int w = bmp.Width, h = bmp.Height;
 					var colors = new Color[w * h];
 					SKColor[] px = bmp.Pixels;
@@ -211,7 +213,11 @@ namespace UnityEngine
 					texture.SetPixels(colors);
 				}
 			}
-			catch (Exception) { texture = null; }
+			catch (Exception e)
+			{
+				error = e.Message;
+				texture = new Texture2D(8, 8) { name = "placeholder" };
+			}
 		}
 	}
 
