@@ -235,13 +235,14 @@ public class HomeLevelSelectorManager : MonoBehaviour {
 	void reloadPanel(){
 		canMovePanels = false;
 		
+		// Keeps at most two panels alive so two tweens never fight over one transform: the panel
+		// before the current one goes before the new one is made, and the current one slides out.
+		Destroy(panelPrevious); // DELETE the previous panel - so we get only 1 panelActual and 1 panelPrevious and move Tweening has no conflicts
 		if ( GlobalVar.Instance.customImages ) {
 			createCustomPanel("CustomPanelLevels00"+currentVisiblePanel, 0, currentVisiblePanel );
 		} else {
 			createPanel("PanelLevels00"+currentVisiblePanel, 0, currentVisiblePanel );
 		}
-		// Keeps at most two panels alive so two tweens never fight over one transform.
-		Destroy(panelPrevious); // DELETE the previous panel - so we get only 1 panelActual and 1 panelPrevious and move Tweening has no conflicts
 		
 		moveTo = 0;
 		

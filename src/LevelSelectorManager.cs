@@ -315,11 +315,11 @@ public class LevelSelectorManager : MonoBehaviour {
 
         dragFingerIndex = fingerIndex;
 
-        // A running rotation is stopped so dragging takes over; the target angle is moved by the
-        // share of a quarter turn already done.
+        // A running rotation is stopped so dragging takes over; the target angle becomes the angle
+        // reached, the share of the turn already done.
         if(tr.enabled) {
             Vector3 ang = tr.to;
-            tr.to = new Vector3(ang.x, ang.y + (90 * tr.animationCurve.Evaluate(tr.tweenFactor)), ang.z);
+            tr.to = new Vector3(ang.x, tr.from.y + ((ang.y - tr.from.y) * tr.animationCurve.Evaluate(tr.tweenFactor)), ang.z);
             tr.enabled = false;
         }
     }

@@ -136,6 +136,14 @@ public class MenuTests : GameTest
 		Assert.True(Tile(2, 1).GetComponent<BoxCollider>().enabled && !Tile(1, 1).GetComponent<BoxCollider>().enabled);
 		Commands.Swipe(FingerGestures.SwipeDirection.Right, 100);
 		Commands.Wait(1.5f);
+		// A drag during a turn stops the cube where it is, and the next turn starts from there.
+		Commands.Swipe(FingerGestures.SwipeDirection.Left, 100);
+		Commands.Wait(0.3f);
+		Commands.Drag(0, 0, 0);
+		float stopped = Find("CubeLevels").transform.localRotation.eulerAngles.y;
+		Commands.Swipe(FingerGestures.SwipeDirection.Right, 100);
+		Assert.InRange(Find("CubeLevels").transform.localRotation.eulerAngles.y, stopped - 3, stopped);
+		Commands.Wait(1.5f);
 
 		Tap("PanelLevelsPack001/btnLevel4");
 		Assert.Equal("CubeLevelSelector", Host.LoadedScene);
