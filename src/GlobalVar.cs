@@ -438,7 +438,7 @@ public class GlobalVar {
 			break;
 		case GlobalEnums.enumDifficulty.Normal:
 			if(customLevelsNormal.Count == 0){
-				getLevels(difficulty);
+				getCustomLevels(difficulty);
 			}
 			if (star > customLevelsNormal [levelNum - 1].starCount) {
 				customLevelsNormal [levelNum - 1].starCount = star;
@@ -447,7 +447,7 @@ public class GlobalVar {
 			break;
 		case GlobalEnums.enumDifficulty.Hard:
 			if(customLevelsHard.Count == 0){
-				getLevels(difficulty);
+				getCustomLevels(difficulty);
 			}
 			if (star > customLevelsHard [levelNum - 1].starCount) {
 				customLevelsHard [levelNum - 1].starCount = star;

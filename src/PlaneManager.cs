@@ -20,7 +20,8 @@ public class PlaneManager : MonoBehaviour {
         float xnum = 1f;
         float ynum = 1f;
 
-        // Half the grid width, so tiles are centred on the origin: indexes 0 to 9 become -5 to 4.
+        // Half the grid width; with the half tile added below, tiles are centred on the origin:
+        // indexes 0 to 9 become -4.5 to 4.5.
         float dx = xblock * xnum / 2f;
         float dy = yblock * ynum / 2f;
 
@@ -28,7 +29,7 @@ public class PlaneManager : MonoBehaviour {
         {
             for (int j = 0; j < yblock; j++)
             {
-                Vector3 pos = new Vector3(i - dx, j - dy, 0);
+                Vector3 pos = new Vector3(i - dx + 0.5f, j - dy + 0.5f, 0);
                 Vector3 rel_pos = new Vector3(i, j, 0);
                 makePlane(pos, rel_pos, true, false, xblock, yblock, planeSize);
             }

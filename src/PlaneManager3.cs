@@ -45,14 +45,15 @@ public class PlaneManager3 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A second instance destroys the old one and returns; a repeat call on the same instance does
-	/// nothing.
+	/// A second instance destroys the old one and takes its place; a repeat call on the same instance
+	/// does nothing.
 	/// </summary>
 	void Awake()
 	{
 		if (instance != null && instance!=this)
 		{
 			Destroy (instance);
+			instance = this;
 			Debug.Log("PlaneManager3 deja instancé !");
 			return ;
 		}

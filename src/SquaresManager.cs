@@ -48,6 +48,7 @@ public class SquaresManager : MonoBehaviour{
 	void Awake(){
 		if (instance != null && instance != this) {
 			Destroy(instance);
+			instance = this;
 			Debug.Log("SquareManager deja instancé !");
 			return;
 		}

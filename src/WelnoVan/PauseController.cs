@@ -356,9 +356,7 @@ namespace WelnoVan
                             data_to_send = message_call.objectData;
                         }
                         PauseMessageParameter new_parameter = new PauseMessageParameter(this, data_to_send);
-                        // RequireReceiver makes Unity log an error for each target that has no
-                        // method with this name.
-                        interpretor.SendMessage(message_call.messageCall, new_parameter, SendMessageOptions.RequireReceiver);
+                        interpretor.SendMessage(message_call.messageCall, new_parameter, SendMessageOptions.DontRequireReceiver);
                     }
                 }
                 interpretor.SendMessage("PauseControllerWillNotPause", parameter, SendMessageOptions.DontRequireReceiver);
@@ -382,7 +380,7 @@ namespace WelnoVan
                 
                 // Will-pause messages go out before Pause, so receivers see the state as it was
                 // before pausing.
-                if (interpretor.ShouldPause() && interpretor.IsValid()) {
+                if (interpretor.IsValid() && interpretor.ShouldPause()) {
                     interpretor.Pause();
                 }
             }
@@ -552,6 +550,7 @@ namespace WelnoVan
 
 		public void ActivatePauseProtocol ()
 		{
+			if (myPauseState) DeactivatePauseProtocol ();
 			// Set before the scan so LateUpdate does not start a second activation.
 			myPauseState = true;
 			
@@ -559,8 +558,8 @@ namespace WelnoVan
 				this.activatePause = true;
 			}
 			
-			// Old listings are dropped without being unpaused, so calling this twice in a row
-			// leaves the first pause unreleased.
+			// Old listings are dropped; a pause still active was released above, so calling this
+			// twice in a row leaves no pause unreleased.
 			this.myCurrentPauseListing.Clear ();
 			// Scans every active GameObject in loaded scenes; inactive objects are not returned
 			// and are never paused.

@@ -73,9 +73,8 @@ namespace WelnoVan.PauseTypes {
 			this.currentlyPauseList.Clear();
 			foreach(var item in pauseInterpreterList)
 			{
-				// ShouldPause runs before IsValid, so adapters without a null check in ShouldPause
-				// throw on a destroyed component.
-				if(item.ShouldPause() && item.IsValid())
+				// IsValid runs first, so ShouldPause never reads a destroyed component.
+				if(item.IsValid() && item.ShouldPause())
 				{
 					currentlyPauseList.Add(item);
 				}			
