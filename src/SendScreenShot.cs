@@ -36,7 +36,7 @@ public class SendScreenShot : FacebookAction<IGraphResult>
                 // _name is a file name relative to persistentDataPath, and the file must already
                 // exist there.
                 string path = Application.persistentDataPath + "/" + _name;
-                byte[] bytes = WorkAround.IO.File.ReadAllBytes(path);
+                byte[] bytes = File.ReadAllBytes(path);
                 var wwwForm = new WWWForm();
                 // The full path is passed as the upload's file name.
                 wwwForm.AddBinaryData("image", bytes, path);

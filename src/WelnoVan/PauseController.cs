@@ -189,27 +189,27 @@ namespace WelnoVan
         {
             // Blockers are only ever added here, never removed, so clearing a flag in the mask
             // later has no effect until a type is removed with RemoveTypePauseBlockerSuccessful.
-            DoNotBlockSpecialComponents tmp = this.dontBlockComponentsMask;
+            DoNotBlockSpecialComponents dont_block_mask = this.dontBlockComponentsMask;
             
-            if ((tmp & DoNotBlockSpecialComponents.Camera) == 0) {
+            if ((dont_block_mask & DoNotBlockSpecialComponents.Camera) == 0) {
                 InsertTypePauseBlockerSuccessful(typeof(Camera));
             }
-            if ((tmp & DoNotBlockSpecialComponents.Light) == 0){
+            if ((dont_block_mask & DoNotBlockSpecialComponents.Light) == 0){
                 InsertTypePauseBlockerSuccessful(typeof(Light));
             }
-            if ((tmp & DoNotBlockSpecialComponents.LensFlare) == 0){
+            if ((dont_block_mask & DoNotBlockSpecialComponents.LensFlare) == 0){
                 InsertTypePauseBlockerSuccessful(typeof(LensFlare));
             }
-            if ((tmp & DoNotBlockSpecialComponents.AudioListener)== 0){
+            if ((dont_block_mask & DoNotBlockSpecialComponents.AudioListener)== 0){
                 InsertTypePauseBlockerSuccessful(typeof(AudioListener));
             }
-            if ((tmp & DoNotBlockSpecialComponents.PauseController) == 0){
+            if ((dont_block_mask & DoNotBlockSpecialComponents.PauseController) == 0){
                 InsertTypePauseBlockerSuccessful(typeof(PauseController));
             }
-            if ((tmp & DoNotBlockSpecialComponents.RigidBody) == 0){
+            if ((dont_block_mask & DoNotBlockSpecialComponents.RigidBody) == 0){
                 InsertTypePauseBlockerSuccessful(typeof(Rigidbody));
             }
-            if ((tmp & DoNotBlockSpecialComponents.ParticleSystems) == 0){
+            if ((dont_block_mask & DoNotBlockSpecialComponents.ParticleSystems) == 0){
                 InsertTypePauseBlockerSuccessful(typeof(ParticleSystem));
                 InsertTypePauseBlockerSuccessful(typeof(ParticleEmitter));
             }
@@ -219,7 +219,7 @@ namespace WelnoVan
             // Filter bits: 1 is layer, 2 is tag, 4 is game object, 8 is component type, 16 is
             // custom filter, 32 turns on the extra message calls.
             test.mask_value = (int) activeFilterMask;
-            if (test.Has(1)) {
+            if (test.Has((int)ActiveFilterMask.LayerFilter)) {
                 // Each enabled filter calls SetSelectedList with its own inclusion mode, and the
                 // entries after that call are added to the selected list.
                 result.SetSelectedList(layerPausing);
@@ -230,13 +230,13 @@ namespace WelnoVan
                 }
             }
 
-            if (test.Has(2)){
+            if (test.Has((int)ActiveFilterMask.TagsFilter)){
                 result.SetSelectedList(tagPausing);
                 if (gameObjectTags.Contains(game_object.tag)){
                     result.SelectedList.AddRange(GetPauseIntepretors(game_object));
                 }
             }
-            if (test.Has(4)){
+            if (test.Has((int)ActiveFilterMask.GameObjectsFilter)){
                 result.SetSelectedList(gameObjectPausing);
                 foreach(GameObjectAttributes go_attribute in gameObjectAttributes) {
                     if (go_attribute.gameObject == game_object) {
@@ -247,22 +247,20 @@ namespace WelnoVan
                             // descendants depth-first.
                             var children = GetAllChildren(game_object);
                             foreach (var child_game_obj in children) {
-                                List<IPauseProtocolInterpreter> n_list = GetPauseIntepretors(child_game_obj);
-                                result.SelectedList.AddRange(n_list);
+                                result.SelectedList.AddRange(GetPauseIntepretors(child_game_obj));
                             }
                         } else if (go_attribute.affects == GameObjectAttributes.PausingAffects.RootAndChildren) {
                             // Walks the whole hierarchy from the top root, not just the listed
                             // object's branch.
-                            List<GameObject> n_list = GetAllChildren(game_object.transform.root.gameObject);
-                            foreach (GameObject n_game_objct in n_list) {
-                                List<IPauseProtocolInterpreter> pauses = GetPauseIntepretors(n_game_objct);
-                                result.SelectedList.AddRange(pauses);
+                            List<GameObject> hierarchy = GetAllChildren(game_object.transform.root.gameObject);
+                            foreach (GameObject hierarchy_object in hierarchy) {
+                                result.SelectedList.AddRange(GetPauseIntepretors(hierarchy_object));
                             }
                         }
                     }
                 }
             }
-            if  (test.Has(8)) {
+            if  (test.Has((int)ActiveFilterMask.BehaviourFilter)) {
                 result.SetSelectedList(behaviourPausing);
                 foreach (TypeAttributes behaviourAttribute in selectedTypes) {
                     
@@ -280,19 +278,17 @@ namespace WelnoVan
                     } else if (behaviourAttribute.affects == TypeAttributes.PausingAffects.GameObjectAndChildren) {
                         var children = GetAllChildren(game_object);
                         foreach (var child_game_obj in children) {
-                            List<IPauseProtocolInterpreter> n_list = GetPauseIntepretors(child_game_obj);
-                            result.SelectedList.AddRange(n_list);
+                            result.SelectedList.AddRange(GetPauseIntepretors(child_game_obj));
                         }
                     } else if (behaviourAttribute.affects == TypeAttributes.PausingAffects.RootAndChildren) {
-                        List<GameObject> n_list = GetAllChildren(game_object.transform.root.gameObject);
-                        foreach (GameObject n_game_objct in n_list) {
-                            List<IPauseProtocolInterpreter> pauses = GetPauseIntepretors(n_game_objct);
-                            result.SelectedList.AddRange(pauses);
+                        List<GameObject> hierarchy = GetAllChildren(game_object.transform.root.gameObject);
+                        foreach (GameObject hierarchy_object in hierarchy) {
+                            result.SelectedList.AddRange(GetPauseIntepretors(hierarchy_object));
                         }
                     }
                 }
             }
-            if (test.Has(16)) {
+            if (test.Has((int)ActiveFilterMask.CustomFilter)) {
                 result.SetSelectedList(customFilterPausing);
                 foreach(PauseCustomFilter custom_filter in customFilters) {
                     // A destroyed or null filter entry is skipped. The object test runs once, then
@@ -340,13 +336,13 @@ namespace WelnoVan
             flags.mask_value = (int) this.activeFilterMask;
             // Bit 32 gates the user message calls for both will-pause and will-not-pause targets.
             // The built-in messages are always sent.
-            bool will_not_pause_calls = flags.Has(32);
+            bool send_message_calls = flags.Has((int)ActiveFilterMask.AdvanceOptions);
             
             PauseMessageParameter parameter = new PauseMessageParameter(this, generalData);
               
             foreach (IPauseProtocolInterpreter interpretor in pausing_listing.nonPauseInterpreterList)
             {
-                if (will_not_pause_calls)
+                if (send_message_calls)
                 {	
                     foreach (MessageAttributes message_call in this.pauseActivatedWillNotPauseMessageCalls)
                     {
@@ -364,7 +360,7 @@ namespace WelnoVan
             
             foreach(IPauseProtocolInterpreter interpretor in pausing_listing.currentlyPauseList)
             {
-                if (will_not_pause_calls)
+                if (send_message_calls)
                 {
                     foreach (MessageAttributes message_call in this.pauseActivatedWillPauseMessageCalls)
                     {

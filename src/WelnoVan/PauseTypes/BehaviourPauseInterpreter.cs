@@ -70,8 +70,8 @@ internal struct BehaviourPauseInterpreter : IPauseProtocolInterpreter {
 	public override bool Equals(object obj) {
 		if(typeof(BehaviourPauseInterpreter) == obj.GetType() )
 		{
-			BehaviourPauseInterpreter pouse_obj = (BehaviourPauseInterpreter)obj;
-			return pouse_obj.myBehaviour == this.myBehaviour;
+			BehaviourPauseInterpreter other = (BehaviourPauseInterpreter)obj;
+			return other.myBehaviour == this.myBehaviour;
 		}
 		return false;
 		

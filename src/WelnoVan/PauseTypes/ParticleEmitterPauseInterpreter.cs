@@ -9,21 +9,21 @@ namespace WelnoVan.PauseTypes {
 		/// <summary>
 		///This is our particle emitter 
 		/// </summary>
-		private ParticleEmitter myParticleSystem;
+		private ParticleEmitter myParticleEmitter;
 		private string myName;
 		#endregion
 		#region Constructors and Destructors
 		public ParticleEmitterPauseInterpreter(ParticleEmitter component) {
 			if (component)
 			{	
-				this.myParticleSystem = component;
+				this.myParticleEmitter = component;
 				// Unlike the Behaviour adapter, a missing component gets an empty name rather than
 				// null.
 				this.myName = component.name + " " + typeof(ParticleEmitter).ToString();
 			}
 			else
 			{
-				this.myParticleSystem = null;
+				this.myParticleEmitter = null;
 				this.myName = string.Empty;
 			}
 		}
@@ -37,7 +37,7 @@ namespace WelnoVan.PauseTypes {
 		
 		public bool IsValid()
 		{
-			if(myParticleSystem == null)
+			if(myParticleEmitter == null)
 				return false;
 			return true;
 		}
@@ -49,15 +49,15 @@ namespace WelnoVan.PauseTypes {
 		/// </returns>
 		public bool ShouldPause() {
 			// Throws when the emitter is null, because there is no null check here.
-			return myParticleSystem.enabled;
+			return myParticleEmitter.enabled;
 		}
 		
 		public void Pause() {
-			this.myParticleSystem.enabled = false;
+			this.myParticleEmitter.enabled = false;
 		}
 		
 		public void Unpause() {
-			this.myParticleSystem.enabled = true;
+			this.myParticleEmitter.enabled = true;
 		}
 		
 		public override bool Equals(object obj) {
@@ -65,8 +65,8 @@ namespace WelnoVan.PauseTypes {
 				// obj.GetType() throws when obj is null.
 				if(typeof(ParticleEmitterPauseInterpreter) == obj.GetType() )
 				{
-					ParticleEmitterPauseInterpreter pouse_obj = (ParticleEmitterPauseInterpreter)obj;
-					return pouse_obj.myParticleSystem == this.myParticleSystem;
+					ParticleEmitterPauseInterpreter other = (ParticleEmitterPauseInterpreter)obj;
+					return other.myParticleEmitter == this.myParticleEmitter;
 				}
 				return false;
 			
@@ -74,7 +74,7 @@ namespace WelnoVan.PauseTypes {
 		
 		
 		public override int GetHashCode() {
-			return this.myParticleSystem.GetHashCode ();
+			return this.myParticleEmitter.GetHashCode ();
 		}
 		
 		#endregion

@@ -63,8 +63,8 @@ namespace WelnoVan.PauseTypes {
 			// obj.GetType() throws when obj is null.
 			if(typeof(ParticleSystemPauseInterpreter) == obj.GetType() )
 			{
-				ParticleSystemPauseInterpreter pouse_obj = (ParticleSystemPauseInterpreter)obj;
-				return pouse_obj.myParticleSystem == this.myParticleSystem;
+				ParticleSystemPauseInterpreter other = (ParticleSystemPauseInterpreter)obj;
+				return other.myParticleSystem == this.myParticleSystem;
 			}
 			return false;
 			

@@ -98,8 +98,8 @@ namespace WelnoVan.PauseTypes {
 		public override bool Equals(object obj) {
 			if(typeof(RigidBodyPauseInterpreter) == obj.GetType() )
 			{
-				RigidBodyPauseInterpreter pouse_obj = (RigidBodyPauseInterpreter)obj;
-				return pouse_obj.myRigidbody == this.myRigidbody;
+				RigidBodyPauseInterpreter other = (RigidBodyPauseInterpreter)obj;
+				return other.myRigidbody == this.myRigidbody;
 			}
 			return false;
 			

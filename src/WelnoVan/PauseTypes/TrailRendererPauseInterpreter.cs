@@ -68,8 +68,8 @@ public struct TrailRendererPauseInterpreter : IPauseProtocolInterpreter{
 		// obj.GetType() throws when obj is null.
 		if(typeof(TrailRendererPauseInterpreter) == obj.GetType() )
 		{
-			TrailRendererPauseInterpreter pouse_obj = (TrailRendererPauseInterpreter)obj;
-			return pouse_obj.myTrailRenderer == this.myTrailRenderer;
+			TrailRendererPauseInterpreter other = (TrailRendererPauseInterpreter)obj;
+			return other.myTrailRenderer == this.myTrailRenderer;
 		}
 		return false;
 		
