@@ -180,10 +180,10 @@ public class CloudManager : MonoBehaviour
 			for (int i = 1; i < keyvals.Length; ++i) {
 
 				if (keyvals[i] != string.Empty) {
-					// A value containing ';' is cut at the first one, since only data2[1] is
+					// A value containing ';' is cut at the first one, since only keyValue[1] is
 					// stored.
-					string[] data2 = keyvals[i].Split(";".ToCharArray());
-					PlayerPrefs.SetString(data2[0],data2[1]);
+					string[] keyValue = keyvals[i].Split(";".ToCharArray());
+					PlayerPrefs.SetString(keyValue[0],keyValue[1]);
 				}
 			}
 

@@ -357,16 +357,16 @@ public class GlobalVar {
 	}
 
 	public void saveLevels(List<levelNfo> lvls, GlobalEnums.enumDifficulty difficulty){
-		string levelName = string.Empty;
+		string prefKey = string.Empty;
 		switch (difficulty){
 		case GlobalEnums.enumDifficulty.Easy:
-			levelName = "levelsEasy";
+			prefKey = "levelsEasy";
 			break;
 		case GlobalEnums.enumDifficulty.Normal:
-			levelName = "levelsNormal";
+			prefKey = "levelsNormal";
 			break;
 		case GlobalEnums.enumDifficulty.Hard:
-			levelName = "levelsHard";
+			prefKey = "levelsHard";
 			break;
 		}
 		// Serialized in list order, one record per level. Saving an empty list writes nothing,
@@ -376,7 +376,7 @@ public class GlobalVar {
 		for (int i = 0; i < lvls.Count; i++) {
 			lvlStrings[i] = lvls[i].levelNum + ";" + lvls[i].starCount + ";" + lvls[i].unlocked;
 		}
-		SecurePrefsX.SetStringArray (levelName, lvlStrings);
+		SecurePrefsX.SetStringArray (prefKey, lvlStrings);
 		// Flushes to disk right away, so progress survives if the app is killed.
 		PlayerPrefs.Save ();
 		// The passed list becomes the in-memory list, so memory matches what was just written.
@@ -394,23 +394,23 @@ public class GlobalVar {
 	}
 
 	public void saveCustomLevels(List<customLevelNfo> lvls, GlobalEnums.enumDifficulty difficulty){
-		string levelName = string.Empty;
+		string prefKey = string.Empty;
 		switch (difficulty){
 		case GlobalEnums.enumDifficulty.Easy:
-			levelName = "customLevelsEasy";
+			prefKey = "customLevelsEasy";
 			break;
 		case GlobalEnums.enumDifficulty.Normal:
-			levelName = "customLevelsNormal";
+			prefKey = "customLevelsNormal";
 			break;
 		case GlobalEnums.enumDifficulty.Hard:
-			levelName = "customLevelsHard";
+			prefKey = "customLevelsHard";
 			break;
 		}
 		string[] lvlStrings = new string[lvls.Count];
 		for (int i = 0; i < lvls.Count; i++) {
 			lvlStrings[i] = lvls[i].levelId + ";" + lvls[i].starCount;
 		}
-		SecurePrefsX.SetStringArray (levelName, lvlStrings);
+		SecurePrefsX.SetStringArray (prefKey, lvlStrings);
 		PlayerPrefs.Save ();
 		switch (difficulty) {
 		case GlobalEnums.enumDifficulty.Easy:
@@ -620,8 +620,8 @@ public class GlobalVar {
 	}
 
 	public bool getBoolPref(string prefName, bool defaultValue){
-		int defaultBool = defaultValue ? 1 : 0;
-		int tmpVal = SecurePrefs.GetInt (prefName, defaultBool);
+		int defaultInt = defaultValue ? 1 : 0;
+		int tmpVal = SecurePrefs.GetInt (prefName, defaultInt);
 
 		// Only a stored 1 reads as true; any other integer reads as false.
 		return tmpVal == 1;
@@ -633,10 +633,7 @@ public class GlobalVar {
 	}
 
 	public int getIntPref(string prefName, int defaultValue){
-		
-		int val = SecurePrefs.GetInt (prefName, defaultValue);
-		
-		return val;
+		return SecurePrefs.GetInt (prefName, defaultValue);
 	}
 	
 	public int getIntPref(string prefName){
@@ -703,14 +700,14 @@ public class GlobalVar {
 	/// -&gt; 1 min, 5 s, 50 -&gt; "01:05.50". The last field is hundredths of a second, and minutes
 	/// above 99 print with more digits.
 	/// </summary>
-	public static string FormatSeconds (float elapsed, bool withMilisec)
+	public static string FormatSeconds (float elapsed, bool withHundredths)
 	{
 		int centi = (int) (elapsed * 100.0f);
 		int minutes = centi / 6000;
 		int seconds = (centi % 6000) / 100;
-		int miliseconds = centi % 100;
-		if(withMilisec){
-			return string.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, miliseconds);
+		int hundredths = centi % 100;
+		if(withHundredths){
+			return string.Format("{0:00}:{1:00}.{2:00}", minutes, seconds, hundredths);
 		}else{
 			return string.Format("{0:00}:{1:00}", minutes, seconds);
 		}
