@@ -140,7 +140,7 @@ public class HomeButtonBase : MonoBehaviour {
     }
     case GlobalEnums.enumHomeButtonType.Newsletter:
     {
-      OpenNewletter();
+      OpenNewsletter();
 	  break;
     }
     case GlobalEnums.enumHomeButtonType.GameCenter:
@@ -262,11 +262,11 @@ public class HomeButtonBase : MonoBehaviour {
     }
   }
 
-  private void OpenNewletter(){
-    string appName = PluginScript.Instance.getPName();
+  private void OpenNewsletter(){
+    string packageName = PluginScript.Instance.getPName();
 	  // Uses the text after the last dot of the package name as source; with no dot the whole name
 	  // is used.
-	  string url = "http://m.studio.example/redir.aspx?quid=nl&os=Android&source=" + appName.Substring(appName.LastIndexOf(".") + 1);
+	  string url = "http://m.studio.example/redir.aspx?quid=nl&os=Android&source=" + packageName.Substring(packageName.LastIndexOf(".") + 1);
     Application.OpenURL(url);
   }
 }

@@ -341,7 +341,6 @@ public class LevelSelectorManager : MonoBehaviour {
             // follows the same amount so the next tween starts from here.
             CubeLevels.transform.Rotate(deltaMove * Time.deltaTime);
 
-            Vector3 ang = tr.to;
             tr.to += (deltaMove * Time.deltaTime);
         }
     }
