@@ -510,12 +510,11 @@ public class MoveManager : MonoBehaviour {
 
 	private Quaternion Normalize(Quaternion q)
 	{
-		float num = ((((q.w * q.w) + (q.x * q.x)) + (q.y * q.y)) + (q.z * q.z));
-		float num2 = 0.0001f;
-		if (Mathf.Abs((float)(num - 1f)) > num2)
+		float lengthSquared = q.w * q.w + q.x * q.x + q.y * q.y + q.z * q.z;
+		if (Mathf.Abs(lengthSquared - 1f) > 0.0001f)
 		{
-			float num3 = Mathf.Sqrt(num);
-			return new Quaternion(q.x / num3, q.y / num3, q.z / num3, q.w / num3);
+			float length = Mathf.Sqrt(lengthSquared);
+			return new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
 		}
 		return q;
 	}

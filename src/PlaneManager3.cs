@@ -262,10 +262,10 @@ public class PlaneManager3 : MonoBehaviour {
 		float z = UnityEngine.Random.Range(-2f,5f);
 
 
-        float fu = delta.x / (float) numBlocX;
-        float fv = delta.y / (float) numBlocY;
-        float ku = planeSize / (float) numBlocX;
-        float kv = planeSize / (float) numBlocY;
+        float fu = delta.x / numBlocX;
+        float fv = delta.y / numBlocY;
+        float ku = planeSize / numBlocX;
+        float kv = planeSize / numBlocY;
 
 		float halfPlaneSize = planeSize / 2;
 
