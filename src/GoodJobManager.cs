@@ -38,10 +38,10 @@ public class GoodJobManager : MonoBehaviour {
 		{
 			// 300 dp converted to pixels (dpi/160); at 320 dpi that is 600 px, so the square
 			// layout needs a screen wider than 1200 px.
-			float SquareWidthInLogicalPixels = 300f * Screen.dpi/160f;
-			Debug.Log("WidthSquare : " + SquareWidthInLogicalPixels + ", ScreenWidth : " + Screen.width);
+			float SquareWidthInPixels = 300f * Screen.dpi/160f;
+			Debug.Log("WidthSquare : " + SquareWidthInPixels + ", ScreenWidth : " + Screen.width);
 			// Mask the square ad if it doesn't fit on the screen
-			if(SquareWidthInLogicalPixels >= (Screen.width / 2)) GoodJobWithSquare = false;
+			if(SquareWidthInPixels >= (Screen.width / 2)) GoodJobWithSquare = false;
 		}
 		catch(UnityException)
 		{

@@ -13,10 +13,10 @@ public class MoveCubeTexture : MonoBehaviour {
     float scrollSpeed = 0.1f;
 
     void LateUpdate() {
-        SwapUVs();
+        ScrollUVs();
     }
 
-    void SwapUVs() {
+    void ScrollUVs() {
         // The offset grows even while the renderer is hidden, so scrolling picks up where time
         // says it should be.
         uvOffset += (uvAnimationRate * Time.deltaTime);

@@ -447,15 +447,15 @@ public class SquareMoveManager : MonoBehaviour
 		// once the gap is small; once started, without smoothMotion the whole gap is turned at once.
 		if (((Mathf.Abs(idealYaw - yaw) > 0.01f) || (Mathf.Abs(idealPitch-pitch) > 0.01f)) || !gameStarted)
 		{
-			float effectiveXSmoothSpeed = (smoothMotion || !gameStarted) ? 0.2f : 0f;
-			yaw = Mathf.Lerp(yaw, idealYaw, effectiveXSmoothSpeed);
-			pitch = Mathf.Lerp(pitch, idealPitch, effectiveXSmoothSpeed);
+			float effectiveSmoothSpeed = (smoothMotion || !gameStarted) ? 0.2f : 0f;
+			yaw = Mathf.Lerp(yaw, idealYaw, effectiveSmoothSpeed);
+			pitch = Mathf.Lerp(pitch, idealPitch, effectiveSmoothSpeed);
 			
 			// Turns by the gap still left after easing, divided by sensitivity; with sensitivity
 			// 80 a gap of 800 gives a 10-degree turn this frame.
 			float verticalRotationCorrected = (idealPitch- pitch) / pitchSensitivity;
 			float horizontalRotationCorrected = (idealYaw - yaw) / yawSensitivity;
-			if (effectiveXSmoothSpeed == 0f)
+			if (effectiveSmoothSpeed == 0f)
 			{
 				yaw = idealYaw;
 				pitch = idealPitch;
@@ -490,9 +490,9 @@ public class SquareMoveManager : MonoBehaviour
 				}
 			}
 			
-			Quaternion tmpRotTarget2 = target.localRotation;
-			float targetRotX = tmpRotTarget2.eulerAngles.x;
-			float targetRotY = tmpRotTarget2.eulerAngles.y;
+			Quaternion targetRotation = target.localRotation;
+			float targetRotX = targetRotation.eulerAngles.x;
+			float targetRotY = targetRotation.eulerAngles.y;
 			
 			// Deeper layers turn at 2, 4, 8, 16 and 32 times the first layer's Euler angles, so
 			// all of them line up only when the first is near zero.

@@ -264,17 +264,17 @@ public class SquaresManager : MonoBehaviour{
 	    var yOffset = delta.y/numBlocY;
 	    var xBlocSize = planeSize/numBlocX;
 	    var yBlocSize = planeSize/numBlocY;
-	    var size = (planeSize/2);
+	    var halfPlaneSize = (planeSize/2);
 	    mesh.Clear();
 
-		Vector3 tv = vt(pos.x-size,pos.y-size,z+randz(), transform.position);
-		Vector3 rv = vt(pos.x+size,pos.y-size,z+randz(), transform.position);
-		Vector3 bv = vt(pos.x+size,pos.y+size,z+randz(), transform.position);
-		Vector3 lv = vt(pos.x-size,pos.y+size,z+randz(), transform.position);
+		Vector3 bottomLeft = vt(pos.x-halfPlaneSize,pos.y-halfPlaneSize,z+randz(), transform.position);
+		Vector3 bottomRight = vt(pos.x+halfPlaneSize,pos.y-halfPlaneSize,z+randz(), transform.position);
+		Vector3 topRight = vt(pos.x+halfPlaneSize,pos.y+halfPlaneSize,z+randz(), transform.position);
+		Vector3 topLeft = vt(pos.x-halfPlaneSize,pos.y+halfPlaneSize,z+randz(), transform.position);
 
-		Vector3 mp = new Vector3();
+		Vector3 offset = new Vector3();
 
-		mesh.vertices = new Vector3[] {tv - mp, rv - mp, bv - mp, lv - mp};
+		mesh.vertices = new Vector3[] {bottomLeft - offset, bottomRight - offset, topRight - offset, topLeft - offset};
 		mesh.normals = new Vector3[] {new Vector3(0, 0, -1), new Vector3(0, 0, -1), new Vector3(0, 0, -1), new Vector3(0, 0, -1)};
 
 		mesh.uv = new Vector2[] {new Vector2( xOffset, yOffset ), new Vector2( xOffset+xBlocSize, yOffset ), new Vector2( xOffset+xBlocSize, yOffset+yBlocSize ), new Vector2( xOffset, yOffset+yBlocSize ) };
@@ -363,7 +363,7 @@ public class SquaresManager : MonoBehaviour{
 			}
 		}
 		
-	    planeObject.transform.position = mp;
+	    planeObject.transform.position = offset;
 		
 		// Planes start inactive.
 		planeObject.SetActiveRecursively(false);
